@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds amount points through CardManager's CheadAddGold on each key press.
+/// </summary>
+public class AddPointsCheat : AbstractCheat {
+	public int amount = 50;
+	
+	protected override void ExecuteCheat() {
+		CardManager.Instance.CheadAddGold(amount);
+	}
+}
