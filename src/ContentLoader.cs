@@ -90,7 +90,7 @@ public class ContentLoader : MonoBehaviour {
 		// were tapped.
 		if (manualLoad) {
 			yield return new WaitForSeconds(0.2f);
-			NotificationCenter.DefaultCenter.PostNotification(gameObject, "PlayLevelTapped");
+			NotificationCenter.DefaultCenter.PostNotification(gameObject, "PlayTapped");
 		}
 	}
 	

@@ -12,7 +12,7 @@ public class MapManager : MonoBehaviour {
     private MapButton selectedMapButton;
     
     public string loadingLevelName = "LoadingLevel";
-    public string shopName = "shop";
+    public string shopName = "Shop";
     public string mmName = "MM";
     
     /// <summary>

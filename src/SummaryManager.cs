@@ -63,10 +63,12 @@ public class SummaryManager : MonoBehaviour {
 	
 	void OnEnable() {
 		NotificationCenter.DefaultCenter.AddObserver(gameObject, "LevelStarted");
+		NotificationCenter.DefaultCenter.AddObserver(gameObject, "LevelEnded");
 	}
 	
 	void OnDisable() {
 		NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "LevelStarted");
+		NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "LevelEnded");
 	}
 	
 	/// <summary>
@@ -77,6 +79,11 @@ public class SummaryManager : MonoBehaviour {
 		playersOrigGold = PlayerManager.Instance.Player.Gold;
 		playersOrigExp = PlayerManager.Instance.Player.Exp;
 		playersOrigBiggestCombo = PlayerManager.Instance.Player.BiggestCombo;
+	}
+	
+	private void LevelEnded() {
+		model.SetActive(true);
+		FireSummary();
 	}
 	
 	public void FireSummary() {

@@ -1,0 +1,141 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Keeps the player profiles in PlayerPrefs: the list of names, the name used last and each
+/// player's data, all written through UnitySerializer as Base64 strings.
+/// </summary>
+public class PlayerManager : MonoBehaviour {
+
+    private const string PreviewsKey = "PlayerPreviews";
+    private const string LastPlayerKey = "LastPlayer";
+    private const string PlayerKeyPrefix = "Player_";
+
+    private static PlayerManager instance;
+
+    [SerializeThis]
+    private List<PlayerPreview> playerPreviews = new List<PlayerPreview>();
+    private string lastPlayer = string.Empty;
+    private Player player;
+    private byte[] blankPlayer;
+
+    public static PlayerManager Instance {
+        get {
+            return instance;
+        }
+    }
+
+    private void Awake () {
+        if (instance == null) {
+            instance = this;
+        } else {
+            Debug.LogWarning("Only one instance of PlayerManager is acceptable!");
+        }
+
+        if (PlayerPrefs.HasKey(PreviewsKey)) {
+            UnitySerializer.DeserializeInto(Convert.FromBase64String(PlayerPrefs.GetString(PreviewsKey)), this);
+        }
+        lastPlayer = PlayerPrefs.GetString(LastPlayerKey, string.Empty);
+    }
+
+    private void OnDestroy () {
+        instance = null;
+    }
+
+    /// <summary>
+    /// Set by Player.Start; the last player's saved data is loaded into the new player object. Its
+    /// state before that is kept, so a new player starts from it rather than from the one loaded.
+    /// </summary>
+    public Player Player {
+        get {
+            return player;
+        }
+        set {
+            player = value;
+            blankPlayer = UnitySerializer.Serialize(player);
+            if (LastPlayerExists) {
+                LoadPlayer(lastPlayer);
+            }
+        }
+    }
+
+    public string LastPlayer {
+        get {
+            return lastPlayer;
+        }
+    }
+
+    public bool LastPlayerExists {
+        get {
+            return FindPreview(lastPlayer) != null;
+        }
+    }
+
+    public List<PlayerPreview> PlayerPreviews {
+        get {
+            return playerPreviews;
+        }
+    }
+
+    /// <summary>
+    /// A name that is already taken gets a fresh player under the same entry.
+    /// </summary>
+    public void CreateNewPlayer (string name) {
+        UnitySerializer.DeserializeInto(blankPlayer, Player);
+        Player.MakeNewPlayer(name);
+        if (FindPreview(name) == null) {
+            playerPreviews.Add(PlayerPreview.FromName(name));
+            SavePreviews();
+        }
+        SetLastPlayer(name);
+        SaveCurrentPlayer();
+    }
+
+    public void SetCurrentPlayer (string name) {
+        SetLastPlayer(name);
+        LoadPlayer(name);
+    }
+
+    /// <summary>
+    /// The current player cannot be deleted.
+    /// </summary>
+    public bool DeletePlayer (string name) {
+        PlayerPreview preview = FindPreview(name);
+        if (preview == null || name.Equals(lastPlayer)) {
+            return false;
+        }
+
+        playerPreviews.Remove(preview);
+        SavePreviews();
+        PlayerPrefs.DeleteKey(PlayerKeyPrefix + name);
+        PlayerPrefs.Save();
+        return true;
+    }
+
+    public void SaveCurrentPlayer () {
+        PlayerPrefs.SetString(PlayerKeyPrefix + Player.Name, Convert.ToBase64String(UnitySerializer.Serialize(Player)));
+        PlayerPrefs.Save();
+    }
+
+    private void LoadPlayer (string name) {
+        UnitySerializer.DeserializeInto(Convert.FromBase64String(PlayerPrefs.GetString(PlayerKeyPrefix + name)), Player);
+    }
+
+    private void SetLastPlayer (string name) {
+        lastPlayer = name;
+        PlayerPrefs.SetString(LastPlayerKey, lastPlayer);
+        PlayerPrefs.Save();
+    }
+
+    private void SavePreviews () {
+        PlayerPrefs.SetString(PreviewsKey, Convert.ToBase64String(UnitySerializer.Serialize(this)));
+    }
+
+    private PlayerPreview FindPreview (string name) {
+        if (string.IsNullOrEmpty(name)) {
+            return null;
+        }
+        return playerPreviews.Find(p => p.Name.Equals(name));
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.AnimationCurve and Keyframe (Unity 4 engine): keys evaluated linearly between neighbours, held flat beyond the ends.
+namespace UnityEngine
+{
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+    }
+
+    public class AnimationCurve
+    {
+        private readonly Keyframe[] keyframes;
+
+        // Kept sorted by time.
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            keyframes = (Keyframe[])keys.Clone();
+            System.Array.Sort(keyframes, (a, b) => a.time.CompareTo(b.time));
+        }
+
+        // The last key's time.
+        internal float EndTime
+        {
+            get { return keyframes.Length == 0 ? 0f : keyframes[keyframes.Length - 1].time; }
+        }
+
+        public float Evaluate(float time)
+        {
+            if (keyframes.Length == 0)
+            {
+                return 0f;
+            }
+            if (time <= keyframes[0].time)
+            {
+                return keyframes[0].value;
+            }
+            for (int i = 1; i < keyframes.Length; i++)
+            {
+                if (time <= keyframes[i].time)
+                {
+                    Keyframe from = keyframes[i - 1];
+                    Keyframe to = keyframes[i];
+                    return from.value + (to.value - from.value) * (time - from.time) / (to.time - from.time);
+                }
+            }
+            return keyframes[keyframes.Length - 1].value;
+        }
+    }
+}
