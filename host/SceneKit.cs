@@ -1,0 +1,74 @@
+// Small helpers the scene builders use to create a scene's objects in code, as the editor would have set them.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static class SceneKit
+{
+    public static GameObject Obj(string name, GameObject parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+            go.transform.parent = parent.transform;
+        return go;
+    }
+
+    public static T Add<T>(string name, GameObject parent = null) where T : Component
+    {
+        return Obj(name, parent).AddComponent<T>();
+    }
+
+    public static UILabel Label(string name, GameObject parent, string text)
+    {
+        UILabel label = Add<UILabel>(name, parent);
+        label.text = text;
+        return label;
+    }
+
+    public static UISprite Sprite(string name, GameObject parent, string spriteName)
+    {
+        UISprite sprite = Add<UISprite>(name, parent);
+        sprite.spriteName = spriteName;
+        return sprite;
+    }
+
+    // A tappable object: Collider + UIButton (UIImageButton when image) + UIButtonMessage sending functionName to target.
+    public static GameObject Button(string name, GameObject parent, GameObject target, string functionName, bool image = false)
+    {
+        GameObject go = Obj(name, parent);
+        go.AddComponent<Collider>();
+        if (image)
+            go.AddComponent<UIImageButton>();
+        else
+            go.AddComponent<UIButton>();
+        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
+        return go;
+    }
+
+    public static GameObject Prefab(string name)
+    {
+        return Engine.CreatePrefab(name);
+    }
+
+    public static T Prefab<T>(string name) where T : Component
+    {
+        return Engine.CreatePrefab(name).AddComponent<T>();
+    }
+
+    // Sets a (possibly private, possibly inherited) field by name, as the inspector sets [SerializeField]s.
+    public static void Set(object component, string field, object value)
+    {
+        for (Type t = component.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(component, value);
+                return;
+            }
+        }
+        throw new MissingFieldException(component.GetType().Name, field);
+    }
+}

@@ -1,0 +1,9 @@
+// Every scene the host can load: each scene file's Register() is listed here.
+public static class Scenes
+{
+    public static void RegisterAll()
+    {
+        BootScenes.Register();
+        MainMenuScene.Register();
+    }
+}
