@@ -79,10 +79,11 @@ public class GameHost
         return !Engine.QuitRequested;
     }
 
-    // One frame first lets objects made last frame start, as they would before the input system
-    // handles a touch; the tap then lands, and the frame of the mouse release runs.
+    // The frame of the mouse release runs first (it also lets objects made last frame start); the
+    // tap then lands, as a card tap must after the release a spell's target tracker watches for.
     void Tap(string name)
     {
+        Engine.MouseUp(0);
         Engine.Step();
         GameObject go = Find(name);
         if (go == null)
@@ -93,7 +94,6 @@ public class GameHost
             Print(name + " does not take taps now (disabled)");
             return;
         }
-        Engine.MouseUp(0);
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         if (go != null)
             go.SendMessage("OnTap", SendMessageOptions.DontRequireReceiver);
@@ -158,7 +158,7 @@ public class GameHost
     // in creation order (NAME alone is the first).
     List<KeyValuePair<string, GameObject>> NamedObjects()
     {
-        List<GameObject> all = Engine.ActiveObjects().ToList();
+        List<GameObject> all = Engine.ActiveObjects().Where(SeenByCamera).ToList();
         Dictionary<string, int> counts = all.GroupBy(g => g.name).ToDictionary(g => g.Key, g => g.Count());
         Dictionary<string, int> seen = new Dictionary<string, int>();
         List<KeyValuePair<string, GameObject>> named = new List<KeyValuePair<string, GameObject>>();
@@ -173,6 +173,18 @@ public class GameHost
             named.Add(new KeyValuePair<string, GameObject>(key, go));
         }
         return named;
+    }
+
+    // What lies under a switched-off camera is neither shown nor tapped.
+    static bool SeenByCamera(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            Camera camera = t.GetComponent<Camera>();
+            if (camera != null && !camera.enabled)
+                return false;
+        }
+        return true;
     }
 
     GameObject Find(string name)

@@ -22,6 +22,7 @@ public class Card : MonoBehaviour {
         }
         set {
             definition = value;
+            name = definition.FaceSpriteName;
             faceSprite.spriteName = definition.FaceSpriteName;
             coverSprite.spriteName = CardDefinition.CoverSpriteName;
         }

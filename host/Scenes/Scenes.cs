@@ -5,5 +5,11 @@ public static class Scenes
     {
         BootScenes.Register();
         MainMenuScene.Register();
+        MapScene.Register();
+        ShopScene.Register();
+        LoadingLevelScene.Register();
+        MasterLevelScene.Register();
+        StageContentScenes.Register();
+        EndScenes.Register();
     }
 }
