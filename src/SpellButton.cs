@@ -41,7 +41,7 @@ public class SpellButton : MonoBehaviour {
 				NotificationCenter.DefaultCenter.AddObserver(gameObject, "ManaDecreased");
 			}
 			else {
-				spellLockedSprite.enabled = false;
+				spellLockedSprite.enabled = true;
 
 				progressForegroundSprite.enabled = false;
 				progressBackgroundSprite.enabled = false;
