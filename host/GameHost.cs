@@ -94,6 +94,12 @@ public class GameHost
             Print(name + " does not take taps now (disabled)");
             return;
         }
+        GameObject cover = CoveredBy(go);
+        if (cover != null)
+        {
+            Print(name + " does not take taps now (covered by " + cover.name + ")");
+            return;
+        }
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         if (go != null)
             go.SendMessage("OnTap", SendMessageOptions.DontRequireReceiver);
@@ -185,6 +191,18 @@ public class GameHost
                 return false;
         }
         return true;
+    }
+
+    // The nearest active full-screen collider in front of go, if any.
+    static GameObject CoveredBy(GameObject go)
+    {
+        foreach (GameObject other in Engine.ActiveObjects().Where(SeenByCamera))
+        {
+            Collider cover = other.GetComponent<FullScreenCollider>();
+            if (cover != null && cover.enabled && other.transform.position.z < go.transform.position.z)
+                return other;
+        }
+        return null;
     }
 
     GameObject Find(string name)

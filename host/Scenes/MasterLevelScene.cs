@@ -325,8 +325,13 @@ public static class MasterLevelScene
     {
         SummaryManager summary = SceneKit.Add<SummaryManager>("Summary", cam);
         GameObject s = summary.gameObject;
-        // A tap anywhere on the summary hurries it.
-        GameObject panel = summary.model = SceneKit.Button("SummaryPanel", s, s, "SummaryTapped");
+        // The panel covers the level in front of it; a tap anywhere on it hurries the summary.
+        GameObject panel = summary.model = SceneKit.Obj("SummaryPanel", s);
+        panel.AddComponent<FullScreenCollider>();
+        panel.AddComponent<UIButton>();
+        UIButtonMessage hurry = panel.AddComponent<UIButtonMessage>();
+        hurry.target = s;
+        hurry.functionName = "SummaryTapped";
 
         summary.lvlScore = Value(summary.lvlScoreLine = Line("LevelScoreLine", panel, "Level score"), "LevelScore", "0");
         summary.bonus = Value(summary.bonusLine = Line("BonusLine", panel, "Bonus"), "Bonus", "0");
@@ -373,6 +378,8 @@ public static class MasterLevelScene
             hand.handResultPrefabs = results;
             hand.resultSpot = hand.transform;
         }
+        // Moved once its lines and buttons are under it, so they come to the front with it.
+        panel.transform.localPosition = new Vector3(0f, 0f, -0.1f);
         panel.SetActive(false);
     }
 
@@ -399,7 +406,8 @@ public static class MasterLevelScene
     static void BuildTutorials(GameObject cam)
     {
         SceneKit.Add<TutorialManager>("TutorialManager");
-        SceneKit.Add<TutorialPosition>("TutorialPosition", cam);
+        // Tutorials show in front of the summary.
+        SceneKit.Add<TutorialPosition>("TutorialPosition", cam).transform.localPosition = new Vector3(0f, 0f, -0.2f);
         GameObject t = SceneKit.Obj("Tutorials");
         Tutorial<SAS_Trigger_PlayTapped>(t, Player.TUTORIAL_TYPE.LEARN, "Take a face-up card one rank above or below the card on the pile. Stuck? Tap the deck for a new card.");
         SAS_Trigger_CardAsFoundation ace = Tutorial<SAS_Trigger_CardAsFoundation>(t, Player.TUTORIAL_TYPE.CIRCLE, "Ranks go round: an ace goes on a king, and a king on an ace.");

@@ -1,0 +1,260 @@
+// Issue 5's jobs, played through GameHost from a new player: the loading screen, the table, the deck,
+// undo, tools and obstructions, wild cards, streaks and combos, and the level's end. Deals are fixed by
+// seeding UnityEngine.Random just before the table is dealt.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : HostDriver
+{
+    // Each card tapped, then time for its take or draw to finish.
+    void Taps(params string[] names)
+    {
+        foreach (string name in names)
+            Run("tap " + name, "wait 0.5");
+    }
+
+    // The faces of the cards on the table that show them, in the screen's order.
+    static string[] Faces(string screen)
+    {
+        return Regex.Matches(screen, "CardFace(#\\d+)?: sprite \"(\\w+)\"").Select(m => m.Groups[2].Value).ToArray();
+    }
+
+    static int Backs(string screen)
+    {
+        return Regex.Matches(screen, "CardBack(#\\d+)?: sprite").Count;
+    }
+
+    // Stage 1, table 1, dealt with seed 10: heads 10C 7D QS KD, 4H revealed below, foundation AS.
+    void EnterDealtStage1(params Player.ARTIFACT_TYPE[] artifacts)
+    {
+        NewPlayer("Ann");
+        foreach (Player.ARTIFACT_TYPE artifact in artifacts)
+            PlayerManager.Instance.Player.SetArtifact(artifact);
+        UnityEngine.Random.seed = 10;
+        EnterStage(1);
+    }
+
+    // With cheats on, f9 ends the level; the summary's Next deals the stage's next table.
+    void EndLevelAndDealNext(int seed)
+    {
+        Run("key f9", "wait 1");
+        UnityEngine.Random.seed = seed;
+        Run("tap Next", "wait 1");
+    }
+
+    // The obstructed card takes no tap until the tool is taken, which clears it with its sound.
+    void AssertToolOpens(string card, string tool, string sound)
+    {
+        int from = World.Log.Count;
+        Run("tap " + card, "tap " + tool, "wait 0.5", "tap " + card);
+        List<string> log = LogFrom(from);
+        Assert.Contains(card + " does not take taps now (disabled)", log);
+        Assert.Contains("sound: " + sound, log);
+        Assert.Equal("sound: CardRejected", log.Last());
+    }
+
+    [Fact]
+    public void LoadingFillsTheBarShowsTheTaleOnlyFromTheMapAndPlayStartsTheStage()
+    {
+        NewPlayer("Ann");
+        PlayerManager.Instance.Player.SetArtifact(Player.ARTIFACT_TYPE.GLOVES);
+        Run("wait 1", "tap Play", "wait 3", "tap Stage1", "tap Stage1", "wait 1");
+        string loading = Shown();
+        Assert.Matches("LoadingProgress: slider 0\\.[0-9]", loading);
+        Assert.Contains("FairyTale: text \"The journey starts at the edge of a quiet meadow.\"", loading);
+        Assert.Contains("LoadingLabel: text \"Loading...\"", loading);
+        Assert.Contains("Play: button off", loading);
+
+        Run("wait 4");
+        string loaded = Shown();
+        Assert.Contains("LoadingProgress: slider 1.00", loaded);
+        Assert.Contains("LoadingBackground: texture \"lvl1_background\"", loaded);
+        Assert.DoesNotContain("LoadingLabel", loaded);
+        Assert.Contains("Play: button on", loaded);
+
+        Run("tap Play", "wait 2");
+        string level = Shown();
+        Assert.DoesNotContain("LoadingProgress", level);
+        Assert.Contains("StageName: text \"1-1 Meadow Gate\"", level);
+        Assert.Matches("Foundation\\(Clone\\): sprite \"\\w+\"", level);
+        Assert.Equal(8 + 12 + 5 - 1, CardDeck.Instance.CardsCount);
+
+        // Back from the shop the loading screen tells no tale.
+        Run("type letmecheat", "key f9", "wait 1", "tap Shop", "wait 3", "tap Back", "wait 6");
+        string again = Shown();
+        Assert.Contains("Play: button on", again);
+        Assert.DoesNotContain("FairyTale", again);
+    }
+
+    [Fact]
+    public void TableTakesAFreeCardOneRankFromTheFoundationAndRejectsAnyOther()
+    {
+        EnterDealtStage1();
+        string table = Shown();
+        Assert.Contains("Foundation(Clone): sprite \"AS\"", table);
+        Assert.Equal(new[] { "10C", "7D", "QS", "KD", "4H" }, Faces(table));
+        Assert.Equal(3, Backs(table));
+
+        int from = World.Log.Count;
+        Run("tap 10C");
+        Assert.Contains("sound: CardRejected", LogFrom(from));
+        Assert.Equal(table, Shown());
+
+        Taps("KD", "QS");
+        string after = Shown();
+        Assert.Contains("Foundation(Clone): sprite \"QS\"", after);
+        Assert.Equal(new[] { "10C", "7D", "4H", "8H" }, Faces(after));
+        Assert.Equal(2, Backs(after));
+    }
+
+    [Fact]
+    public void DeckDrawsUntilEmptyThenTakesNoTapsAndFinishEndsTheLevel()
+    {
+        EnterDealtStage1();
+        Taps("Deck");
+        Assert.Equal(18, CardDeck.Instance.CardsCount);
+        Assert.DoesNotContain("Foundation(Clone): sprite \"AS\"", Shown());
+
+        Taps(Enumerable.Repeat("Deck", 17).ToArray());
+        Assert.Contains("Finish: button off", Shown());
+        Taps("Deck");
+        string empty = Shown();
+        Assert.Contains("Finish: button on", empty);
+        Assert.DoesNotContain("DeckCard1", empty);
+        int from = World.Log.Count;
+        Run("tap Deck");
+        Assert.Contains("Deck does not take taps now (disabled)", LogFrom(from));
+
+        Run("tap Finish", "wait 1");
+        Assert.Contains("SummaryPanel", Shown());
+        StageResult saved = PlayerManager.Instance.Player.GetStageResult(1);
+        Assert.Equal(8, saved.cardsLeft[0]);
+        Assert.Equal(2, saved.LastTableIndex);
+    }
+
+    [Fact]
+    public void UndoTakesBackTakesAndDrawsAsOftenAsMaxUsesAllows()
+    {
+        EnterDealtStage1(Player.ARTIFACT_TYPE.BOOTS);
+        Assert.Contains("Undo: button off", Shown());
+        Taps("KD");
+        Assert.Contains("Undo: button on", Shown());
+        Taps("Undo");
+        string undone = Shown();
+        Assert.Contains("Foundation(Clone): sprite \"AS\"", undone);
+        Assert.Contains("KD", Faces(undone));
+        Assert.Contains("Undo: button off", undone);
+
+        Taps("Deck", "Undo");
+        Assert.Equal(19, CardDeck.Instance.CardsCount);
+        Assert.Contains("Foundation(Clone): sprite \"AS\"", Shown());
+        // The boots give 1 + 2 undos: the third is the last.
+        Taps("Deck", "Undo", "Deck");
+        Assert.Contains("Undo: button off", Shown());
+    }
+
+    [Fact]
+    public void ToolsOpenStonesBushesAndThornsWithEffectAndSound()
+    {
+        NewPlayer("Ann");
+        EnterStage(1);
+        Run("type letmecheat", "key f10", "tap Menu", "tap BackToMenu", "wait 2");
+        UnityEngine.Random.seed = 7;
+        EnterStage(4);
+        Run("type letmecheat");
+        // 4-1: the stone on 3H holds until the hammer comes.
+        Taps("6D", "5S", "6H");
+        Assert.Contains("3H: sprite \"Card_Stone\"", Shown());
+        AssertToolOpens("3H", "Hammer", "Card_RemoveStone");
+        Assert.Contains(Engine.ActiveObjects(), g => g.name == "StoneDestroyEffect(Clone)");
+
+        // 4-2: bushes need all three swords.
+        EndLevelAndDealNext(7);
+        Taps("Sword", "Sword", "W9");
+        AssertToolOpens("10S", "Sword", "Card_RemoveBush");
+
+        // 4-3: thorns need the shield.
+        EndLevelAndDealNext(7);
+        Taps("6H", "5S");
+        AssertToolOpens("2H", "Shield", "Card_RemoveThorns");
+    }
+
+    [Fact]
+    public void WildCardJoinsTheRowPlaysAsFoundationUndoablyAndCarriesOver()
+    {
+        EnterDealtStage1();
+        Run("type letmecheat");
+        EndLevelAndDealNext(1);
+        Taps("W4");
+        string taken = Shown();
+        Assert.Contains("Foundation(Clone): sprite \"6H\"", taken);
+        Assert.Contains("WildCard4: sprite \"W4\"", taken);
+
+        Taps("WildCard4");
+        string played = Shown();
+        Assert.Contains("Foundation(Clone): sprite \"W4\"", played);
+        Assert.DoesNotContain("WildCard4", played);
+        Taps("Undo");
+        string undone = Shown();
+        Assert.Contains("Foundation(Clone): sprite \"6H\"", undone);
+        Assert.Contains("WildCard4: sprite \"W4\"", undone);
+
+        EndLevelAndDealNext(1);
+        string next = Shown();
+        Assert.Contains("StageName: text \"1-3 Meadow Gate\"", next);
+        Assert.Contains("WildCard4: sprite \"W4\"", next);
+    }
+
+    [Fact]
+    public void FiveCardsWithoutADrawTurnTheComboOnForMoreGoldUntilTheNextDraw()
+    {
+        NewPlayer("Ann");
+        UnityEngine.Random.seed = 2;
+        EnterStage(1);
+        Run("tap CloseTutorial");
+        Taps("Deck", "Deck", "Deck", "Deck", "KS", "AH", "2H", "3S");
+        Assert.False(CardManager.Instance.ComboActive);
+        Assert.Equal(40, CardManager.Instance.Gold);
+        Taps("2D");
+        Assert.True(CardManager.Instance.ComboActive);
+        Assert.Equal(60, CardManager.Instance.Gold);
+        // The ace tutorial came first; the combo's follows it.
+        Run("tap CloseTutorial", "wait 1");
+        Assert.Contains("Combo! Every card taken until the next deck card earns more gold.", Shown());
+        Taps("Deck");
+        Assert.False(CardManager.Instance.ComboActive);
+    }
+
+    [Fact]
+    public void LastCardSavesAndEndsTheLevelAndMenuLeavesForTheMainMenu()
+    {
+        EnterDealtStage1();
+        Run("tap Menu");
+        Assert.Contains("LeaveQuestion: text \"Leave the level?\"", Shown());
+        Run("tap Continue");
+        Assert.DoesNotContain("LeaveQuestion", Shown());
+
+        Taps("KD", "QS", "Deck", "10C", "Deck", "8H", "7D", "Deck", "4H", "Deck", "KH", "Deck", "10S");
+        string summary = Shown();
+        Assert.Contains("SummaryPanel", summary);
+        Assert.Contains("HandPerfect(Clone)", summary);
+        Player player = PlayerManager.Instance.Player;
+        Assert.Equal(0, player.GetStageResult(1).cardsLeft[0]);
+        Assert.Equal(2, player.GetStageResult(1).LastTableIndex);
+        Assert.True(player.Gold > 0);
+        // The summary's panel lies in front of the level.
+        int from = World.Log.Count;
+        Run("tap Undo");
+        Assert.Contains("Undo does not take taps now (covered by SummaryPanel)", LogFrom(from));
+
+        Run("tap Next", "wait 1");
+        Assert.Contains("StageName: text \"1-2 Meadow Gate\"", Shown());
+        Run("tap Menu", "tap BackToMenu");
+        Assert.DoesNotContain("Foundation(Clone)", Shown());
+        Run("wait 3");
+        Assert.Contains("scene: MM", Shown());
+    }
+}
