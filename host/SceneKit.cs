@@ -1,6 +1,4 @@
 // Small helpers the scene builders use to create a scene's objects in code, as the editor would have set them.
-using System;
-using System.Reflection;
 using UnityEngine;
 
 public static class SceneKit
@@ -55,20 +53,5 @@ public static class SceneKit
     public static T Prefab<T>(string name) where T : Component
     {
         return Engine.CreatePrefab(name).AddComponent<T>();
-    }
-
-    // Sets a (possibly private, possibly inherited) field by name, as the inspector sets [SerializeField]s.
-    public static void Set(object component, string field, object value)
-    {
-        for (Type t = component.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(component, value);
-                return;
-            }
-        }
-        throw new MissingFieldException(component.GetType().Name, field);
     }
 }

@@ -109,9 +109,6 @@ public class CardManager : MonoBehaviour {
     /// Keeps the combo on until the next deck draw, whatever the streak.
     /// </summary>
     public bool ComboNowUntilDeck {
-        get {
-            return comboNowUntilDeck;
-        }
         set {
             comboNowUntilDeck = value;
             RefreshCombo();

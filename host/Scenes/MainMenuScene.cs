@@ -31,7 +31,7 @@ public static class MainMenuScene
         gui.selectPlayerPanel = SceneKit.Obj("SelectPlayerPanel");
         PlayerList list = SceneKit.Add<PlayerList>("PlayerList", gui.selectPlayerPanel);
         list.gameObject.AddComponent<UIDraggablePanel>();
-        SceneKit.Add<UIGrid>("Grid", list.gameObject).cellHeight = 40f;
+        SceneKit.Add<UIGrid>("Grid", list.gameObject);
         list.playerItemPrefab = PlayerItemPrefab();
         gui.playerList = list;
         SceneKit.Button("Select", gui.selectPlayerPanel, m, "SelectPlayerTapped");

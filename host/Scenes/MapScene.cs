@@ -45,12 +45,11 @@ public static class MapScene
     }
 
     // The player's gold, counting up from the last shown amount (the Shop has one too).
-    public static GoldLabel GoldLabel(string name, GameObject parent)
+    public static void GoldLabel(string name, GameObject parent)
     {
         ValueDisplayer displayer = SceneKit.Add<ValueDisplayer>(name, parent);
         displayer.valueFormat = "0";
         GoldLabel gold = displayer.gameObject.AddComponent<GoldLabel>();
         gold.valueChanger = displayer.GetComponent<ValueChanger>();
-        return gold;
     }
 }

@@ -310,7 +310,6 @@ public static class MasterLevelScene
             button.spellLockedSprite = SceneKit.Sprite("SpellLocked" + level, go, "Spell_locked");
             // A full bar pulses its foreground.
             button.alphaTween = button.progressForegroundSprite.gameObject.AddComponent<TweenAlpha>();
-            button.alphaTween.from = 1f;
             button.alphaTween.to = 0.4f;
             button.alphaTween.style = UITweener.Style.PingPong;
             button.alphaTween.enabled = false;
@@ -410,9 +409,7 @@ public static class MasterLevelScene
         SceneKit.Add<TutorialPosition>("TutorialPosition", cam).transform.localPosition = new Vector3(0f, 0f, -0.2f);
         GameObject t = SceneKit.Obj("Tutorials");
         Tutorial<SAS_Trigger_PlayTapped>(t, Player.TUTORIAL_TYPE.LEARN, "Take a face-up card one rank above or below the card on the pile. Stuck? Tap the deck for a new card.");
-        SAS_Trigger_CardAsFoundation ace = Tutorial<SAS_Trigger_CardAsFoundation>(t, Player.TUTORIAL_TYPE.CIRCLE, "Ranks go round: an ace goes on a king, and a king on an ace.");
-        ace.cardRank = 1;
-        ace.numberOfOccuranceBeforeTrigger = 2;
+        Tutorial<SAS_Trigger_CardAsFoundation>(t, Player.TUTORIAL_TYPE.CIRCLE, "Ranks go round: an ace goes on a king, and a king on an ace.");
         Tutorial<SAS_Trigger_ComboActive>(t, Player.TUTORIAL_TYPE.COMBO, "Combo! Every card taken until the next deck card earns more gold.");
         Tutorial<SAS_Trigger_SpecialCardOnTable>(t, Player.TUTORIAL_TYPE.WILD_CARD, "Take the wild card: it joins your row and can be played on any card later.").type = SAS_Trigger_SpecialCardOnTable.SPECIAL_CARD_TYPE.WILD;
         Tutorial<SAS_Trigger_SpecialCardOnTable>(t, Player.TUTORIAL_TYPE.HAMMER, "A stone blocks a card. Take the hammer to break it.").type = SAS_Trigger_SpecialCardOnTable.SPECIAL_CARD_TYPE.STONED;

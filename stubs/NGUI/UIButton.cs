@@ -5,7 +5,7 @@ public class UIButton : MonoBehaviour
 {
     public bool isEnabled
     {
-        get { return collider != null && collider.enabled; }
+        get { return collider.enabled; }
         set { collider.enabled = value; }
     }
 }

@@ -8,9 +8,6 @@ public class UIButtonMessage : MonoBehaviour
 
     void OnClick()
     {
-        if (enabled)
-        {
-            (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-        }
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

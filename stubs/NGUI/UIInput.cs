@@ -17,7 +17,6 @@ public class UIInput : MonoBehaviour
 
     public bool selected
     {
-        get { return mSelected; }
         set { mSelected = value; UpdateLabel(); }
     }
 
@@ -44,9 +43,6 @@ public class UIInput : MonoBehaviour
 
     private void UpdateLabel()
     {
-        if (label != null)
-        {
-            label.text = mSelected ? mText + caratChar : mText;
-        }
+        label.text = mSelected ? mText + caratChar : mText;
     }
 }

@@ -16,7 +16,7 @@ public class UISlider : MonoBehaviour
             float v = Mathf.Clamp(value, 0f, 1f);
             if (v == mValue) return;
             mValue = v;
-            if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+            if (eventReceiver != null)
             {
                 eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
             }

@@ -4,7 +4,7 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
     public enum Method { Linear }
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Method method = Method.Linear;
     public Style style = Style.Once;
@@ -17,11 +17,7 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         factor += direction * (duration > 0f ? Time.deltaTime / duration : 1f);
-        if (style == Style.Loop)
-        {
-            factor -= Mathf.FloorToInt(factor);
-        }
-        else if (style == Style.PingPong && (factor > 1f || factor < 0f))
+        if (style == Style.PingPong && (factor > 1f || factor < 0f))
         {
             factor = factor > 1f ? 2f - factor : -factor;
             direction = -direction;

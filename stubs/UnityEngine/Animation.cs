@@ -52,20 +52,15 @@ namespace UnityEngine
         }
 
         // Plays the state of the default clip, stopping any other; a clip already playing carries on where it is.
-        public bool Play()
+        public void Play()
         {
             AnimationState state = this[clip.name];
-            if (state == null)
-            {
-                return false;
-            }
             if (playing != state)
             {
                 Stop();
                 state.time = 0f;
                 playing = state;
             }
-            return true;
         }
 
         // Rewinds to the start; the transforms keep the pose last sampled.

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         private class Binding
         {
-            public string[] path;
             public string property;
             public char axis;
             public AnimationCurve curve;
@@ -29,28 +28,22 @@ namespace UnityEngine
             }
         }
 
-        // relativePath names the animated child below the Animation's object ("" for itself, "A/B" for a grandchild).
+        // The curves animate the Animation's own object (relativePath "").
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
         {
             int dot = propertyName.LastIndexOf('.');
             bindings.Add(new Binding
             {
-                path = relativePath == "" ? new string[0] : relativePath.Split('/'),
                 property = propertyName.Substring(0, dot),
                 axis = propertyName[dot + 1],
                 curve = curve
             });
         }
 
-        internal void Sample(Transform root, float time)
+        internal void Sample(Transform target, float time)
         {
             foreach (Binding binding in bindings)
             {
-                Transform target = Find(root, binding.path);
-                if (target == null)
-                {
-                    continue;
-                }
                 float value = binding.curve.Evaluate(time);
                 switch (binding.property)
                 {
@@ -65,28 +58,6 @@ namespace UnityEngine
                         break;
                 }
             }
-        }
-
-        private static Transform Find(Transform root, string[] path)
-        {
-            Transform current = root;
-            foreach (string name in path)
-            {
-                Transform next = null;
-                for (int i = 0; i < current.childCount && next == null; i++)
-                {
-                    if (current.GetChild(i).name == name)
-                    {
-                        next = current.GetChild(i);
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
         }
 
         private static Vector3 With(Vector3 vector, char axis, float value)

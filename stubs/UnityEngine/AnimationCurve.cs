@@ -17,25 +17,20 @@ namespace UnityEngine
     {
         private readonly Keyframe[] keyframes;
 
-        // Kept sorted by time.
+        // The keys come in time order.
         public AnimationCurve(params Keyframe[] keys)
         {
-            keyframes = (Keyframe[])keys.Clone();
-            System.Array.Sort(keyframes, (a, b) => a.time.CompareTo(b.time));
+            keyframes = keys;
         }
 
         // The last key's time.
         internal float EndTime
         {
-            get { return keyframes.Length == 0 ? 0f : keyframes[keyframes.Length - 1].time; }
+            get { return keyframes[keyframes.Length - 1].time; }
         }
 
         public float Evaluate(float time)
         {
-            if (keyframes.Length == 0)
-            {
-                return 0f;
-            }
             if (time <= keyframes[0].time)
             {
                 return keyframes[0].value;

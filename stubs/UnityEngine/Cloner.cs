@@ -9,7 +9,7 @@ namespace UnityEngine
     internal static class Cloner
     {
         // The clone is a new root; references into the copied hierarchy are pointed at the copies, others kept.
-        internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+        internal static Object Clone(Object original)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -19,8 +19,8 @@ namespace UnityEngine
             {
                 clone = Copy(source, null, map);
                 clone.name = source.name + "(Clone)";
-                clone.transform.localPosition = position ?? source.transform.position;
-                clone.transform.localRotation = position.HasValue ? rotation : source.transform.rotation;
+                clone.transform.localPosition = source.transform.position;
+                clone.transform.localRotation = source.transform.rotation;
                 foreach (KeyValuePair<Object, Object> pair in map)
                 {
                     if (pair.Key is Component && !(pair.Key is Transform))

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component (Unity 4 engine): a part of a GameObject, with shortcuts to its object's parts and messages.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -15,16 +13,9 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public Collider collider { get { return gameObject.collider; } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
 
-        public Camera camera { get { return gameObject.camera; } }
-
-        public Renderer renderer { get { return gameObject.renderer; } }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
+        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T GetComponent<T>() where T : Component
         {
@@ -36,9 +27,9 @@ namespace UnityEngine
             return gameObject.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+        public T[] GetComponentsInChildren<T>() where T : Component
         {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
+            return gameObject.GetComponentsInChildren<T>();
         }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -49,16 +40,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             gameObject.SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.BroadcastMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            gameObject.BroadcastMessage(methodName, null, options);
         }
 
         // Per-frame work of a stand-in component (animation, particles, ...), run after the Updates while its object is active.

@@ -87,7 +87,7 @@ namespace UnityEngine
             running.RemoveAll(co => co.done);
         }
 
-        // Null, numbers and anything unknown wait one frame; the others until they are done.
+        // Null, numbers and anything else wait one frame; a Coroutine until it ends, WaitForSeconds until its time.
         private bool Ready
         {
             get
@@ -103,14 +103,6 @@ namespace UnityEngine
                 if (waitingFor is WaitForSeconds)
                 {
                     return Engine.Now >= resumeTime - 1e-4;
-                }
-                if (waitingFor is AsyncOperation)
-                {
-                    return ((AsyncOperation)waitingFor).isDone;
-                }
-                if (waitingFor is WWW)
-                {
-                    return ((WWW)waitingFor).isDone;
                 }
                 return true;
             }

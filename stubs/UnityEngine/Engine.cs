@@ -9,7 +9,7 @@ namespace UnityEngine
         internal const float FrameTime = 1f / 30f;
 
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        private static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+        private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
         private static string pendingLoad;
         private static string playerPrefsFile;
@@ -77,11 +77,6 @@ namespace UnityEngine
         public static void MouseUp(int button)
         {
             Input.pendingMouseUps.Add(button);
-        }
-
-        public static void SetMousePosition(Vector3 position)
-        {
-            Input.mousePosition = position;
         }
 
         public static IEnumerable<GameObject> ActiveObjects()
@@ -235,26 +230,19 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            destroyQueue.Add(new KeyValuePair<Object, double>(obj, Now + delay));
+            destroyQueue.Add(obj);
         }
 
-        // Destroys whatever is due; destroying may queue more, which is handled in the same pass.
+        // Destroying may queue more, which is handled in the same pass.
         private static void ProcessDestroys()
         {
-            for (int i = 0; i < destroyQueue.Count; )
+            while (destroyQueue.Count > 0)
             {
-                if (destroyQueue[i].Value <= Now + 1e-4)
-                {
-                    Object obj = destroyQueue[i].Key;
-                    destroyQueue.RemoveAt(i);
-                    DestroyNow(obj);
-                }
-                else
-                {
-                    i++;
-                }
+                Object obj = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyNow(obj);
             }
         }
 

@@ -11,10 +11,6 @@ namespace UnityEngine
         internal bool isPrefab;
         internal bool dontDestroyOnLoad;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -36,10 +32,6 @@ namespace UnityEngine
 
         // In a loaded scene (or kept across loads): not destroyed and not part of a prefab.
         internal bool InWorld { get { return !dying && !destroyed && !transform.Root.gameObject.isPrefab; } }
-
-        public Collider collider { get { return GetComponent<Collider>(); } }
-
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
@@ -98,15 +90,15 @@ namespace UnityEngine
             return found.Length > 0 ? found[0] : null;
         }
 
-        // Depth first, this object first; objects inactive in the hierarchy only when asked.
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+        // Depth first, this object first; objects inactive in the hierarchy are skipped.
+        public T[] GetComponentsInChildren<T>() where T : Component
         {
             List<GameObject> gos = new List<GameObject>();
             Collect(gos);
             List<T> found = new List<T>();
             foreach (GameObject go in gos)
             {
-                if (includeInactive || go.activeInHierarchy)
+                if (go.activeInHierarchy)
                 {
                     foreach (Component c in go.components)
                     {
@@ -168,24 +160,19 @@ namespace UnityEngine
         }
 
         // SendMessage to this object and every descendant active in the hierarchy.
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             List<GameObject> gos = new List<GameObject>();
             Collect(gos);
             bool received = false;
             foreach (GameObject go in gos)
             {
-                received |= MonoBehaviour.Deliver(go, methodName, value);
+                received |= MonoBehaviour.Deliver(go, methodName, null);
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
             }
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input (Unity 4 engine): what the host fed through Engine holds for one frame; the mouse position stays where it was put.
+// Stand-in for UnityEngine.Input (Unity 4 engine): what the host fed through Engine holds for one frame; the mouse is never moved from (0, 0).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +11,7 @@ namespace UnityEngine
         private static readonly HashSet<string> keys = new HashSet<string>();
         private static readonly HashSet<int> mouseUps = new HashSet<int>();
 
-        public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 mousePosition { get; }
 
         public static string inputString { get; private set; } = string.Empty;
 

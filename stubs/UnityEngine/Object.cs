@@ -35,20 +35,10 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object obj)
-        {
-            return obj != null;
-        }
-
+        // Takes effect at the end of the frame.
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        // Takes effect at the end of the frame (or after delay seconds).
-        public static void Destroy(Object obj, float delay)
-        {
-            Engine.QueueDestroy(obj, delay);
+            Engine.QueueDestroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -57,19 +47,9 @@ namespace UnityEngine
             go.transform.Root.gameObject.dontDestroyOnLoad = true;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, Quaternion.identity);
+            return (T)Cloner.Clone(original);
         }
 
         public static Object FindObjectOfType(Type type)

@@ -3,18 +3,12 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static int currentSeed = System.Environment.TickCount;
-        private static System.Random source = new System.Random(currentSeed);
+        private static System.Random source = new System.Random();
 
         // Setting the seed restarts the sequence, so runs with one seed repeat.
         public static int seed
         {
-            get { return currentSeed; }
-            set
-            {
-                currentSeed = value;
-                source = new System.Random(value);
-            }
+            set { source = new System.Random(value); }
         }
 
         // 0 to 1, both inclusive.

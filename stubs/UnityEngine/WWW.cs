@@ -15,7 +15,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone { get { return true; } }
         public Texture2D texture { get; private set; }
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for UnitySerializer's [SerializeThis]: marks a private field or property to be saved.
+// Stand-in for UnitySerializer's [SerializeThis]: marks a private field to be saved.
 using System;
 
-[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+[AttributeUsage(AttributeTargets.Field)]
 public class SerializeThisAttribute : Attribute
 {
 }

@@ -26,7 +26,7 @@ public static class UnitySerializer
     }
 
     /// <summary>
-    /// Public fields, [SerializeField] and [SerializeThis] members, or every field of a [SerializeAll]
+    /// Public, [SerializeField] and [SerializeThis] fields, or every field of a [SerializeAll]
     /// class; nothing declared by the engine's own types.
     /// </summary>
     private class Resolver : DefaultContractResolver
@@ -35,34 +35,22 @@ public static class UnitySerializer
         {
             List<JsonProperty> properties = new List<JsonProperty>();
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type t = type; t != null && t != typeof(object) && t.Namespace != "UnityEngine"; t = t.BaseType)
+            for (Type t = type; t != typeof(object) && t.Namespace != "UnityEngine"; t = t.BaseType)
             {
                 bool all = t.IsDefined(typeof(SerializeAllAttribute), false);
                 foreach (FieldInfo f in t.GetFields(flags))
                 {
                     if (all || f.IsPublic || f.IsDefined(typeof(UnityEngine.SerializeField), false) || f.IsDefined(typeof(SerializeThisAttribute), false))
                     {
-                        properties.Add(Make(f, memberSerialization, true, true));
-                    }
-                }
-                foreach (PropertyInfo p in t.GetProperties(flags))
-                {
-                    if (p.IsDefined(typeof(SerializeThisAttribute), false))
-                    {
-                        properties.Add(Make(p, memberSerialization, p.GetMethod != null, p.SetMethod != null));
+                        JsonProperty property = CreateProperty(f, memberSerialization);
+                        property.Readable = true;
+                        property.Writable = true;
+                        property.Ignored = false;
+                        properties.Add(property);
                     }
                 }
             }
             return properties;
-        }
-
-        private JsonProperty Make(MemberInfo member, MemberSerialization memberSerialization, bool readable, bool writable)
-        {
-            JsonProperty property = CreateProperty(member, memberSerialization);
-            property.Readable = readable;
-            property.Writable = writable;
-            property.Ignored = false;
-            return property;
         }
     }
 }
