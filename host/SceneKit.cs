@@ -1,8 +1,12 @@
 // Small helpers the scene builders use to create a scene's objects in code, as the editor would have set them.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class SceneKit
 {
+    static readonly Dictionary<string, UnityEngine.Object> assets = new Dictionary<string, UnityEngine.Object>();
+
     public static GameObject Obj(string name, GameObject parent = null)
     {
         GameObject go = new GameObject(name);
@@ -43,6 +47,15 @@ public static class SceneKit
         message.target = target;
         message.functionName = functionName;
         return go;
+    }
+
+    // A prefab is an asset: built once a run and handed again on later loads (Engine.Reset destroys it).
+    public static T Asset<T>(string key, Func<T> make) where T : UnityEngine.Object
+    {
+        UnityEngine.Object asset;
+        if (!assets.TryGetValue(key, out asset) || asset == null)
+            assets[key] = asset = make();
+        return (T)asset;
     }
 
     public static GameObject Prefab(string name)

@@ -32,7 +32,7 @@ public static class MainMenuScene
         PlayerList list = SceneKit.Add<PlayerList>("PlayerList", gui.selectPlayerPanel);
         list.gameObject.AddComponent<UIDraggablePanel>();
         SceneKit.Add<UIGrid>("Grid", list.gameObject);
-        list.playerItemPrefab = PlayerItemPrefab();
+        list.playerItemPrefab = SceneKit.Asset("PlayerItem", PlayerItemPrefab);
         gui.playerList = list;
         SceneKit.Button("Select", gui.selectPlayerPanel, m, "SelectPlayerTapped");
         SceneKit.Button("AddPlayer", gui.selectPlayerPanel, m, "AddPlayerTapped");

@@ -57,8 +57,8 @@ public static class MasterLevelScene
                 definitions[color * 13 + rank - 1] = Definition(rank, (CardDefinition.CARD_COLOR)color, RankNames[rank - 1] + "HDCS"[color]);
         }
         Croupier croupier = SceneKit.Add<Croupier>("Croupier");
-        croupier.cardPrefab = CardPrefab();
-        croupier.foundationCardPrefab = FoundationCardPrefab();
+        croupier.cardPrefab = SceneKit.Asset("Card", CardPrefab);
+        croupier.foundationCardPrefab = SceneKit.Asset("Foundation", FoundationCardPrefab);
         croupier.cardDefinitions = definitions;
         croupier.wildCardDefinitions = wildDefinitions;
         croupier.hammerCardDefinition = Definition(0, None, "Hammer");
@@ -77,7 +77,7 @@ public static class MasterLevelScene
 
         WildCardInventory wildCards = SceneKit.Add<WildCardInventory>("WildCards", cam);
         wildCards.transform.localPosition = new Vector3(0.3f, -0.6f, 0f);
-        wildCards.wildCardPrefab = WildCardPrefab();
+        wildCards.wildCardPrefab = SceneKit.Asset("WildCard", WildCardPrefab);
         wildCards.wildCardDefinitions = wildDefinitions;
 
         BuildEffects(cam, effectCam, deck, wildCards.gameObject);
@@ -196,9 +196,12 @@ public static class MasterLevelScene
         effects.frenzyEffect = Particles("FrenzyEffect", true).gameObject;
         effects.fireBallEffect = Particles("FireBallEffect", true).transform;
         effects.iceBallEffect = Particles("IceBallEffect", true).transform;
-        ParticleSystem cursor = Particles("FireCursorEffect", true);
-        cursor.gameObject.AddComponent<FollowMouse>();
-        effects.fireCursorEffect = cursor.transform;
+        effects.fireCursorEffect = SceneKit.Asset("FireCursorEffect", () =>
+        {
+            ParticleSystem cursor = NewParticles("FireCursorEffect", true);
+            cursor.gameObject.AddComponent<FollowMouse>();
+            return cursor;
+        }).transform;
 
         GameObject e = effects.gameObject;
         Vector3 spawn = new Vector3(0f, 0.9f, 0f);
@@ -217,6 +220,11 @@ public static class MasterLevelScene
 
     // Bursts play once; the others run until the effect manager stops them.
     static ParticleSystem Particles(string name, bool loop)
+    {
+        return SceneKit.Asset(name, () => NewParticles(name, loop));
+    }
+
+    static ParticleSystem NewParticles(string name, bool loop)
     {
         ParticleSystem particles = SceneKit.Prefab<ParticleSystem>(name);
         particles.loop = loop;
@@ -365,7 +373,7 @@ public static class MasterLevelScene
         for (int left = 0; left < results.Length; left++)
         {
             string result = left == 0 ? "Perfect" : left == Hand.HAND_FAIL_CARDS_LEFT ? "Failed" : "CardsLeft" + left;
-            results[left] = SceneKit.Prefab<UISprite>("Hand" + result).transform;
+            results[left] = SceneKit.Asset("Hand" + result, () => SceneKit.Prefab<UISprite>("Hand" + result)).transform;
             results[left].GetComponent<UISprite>().spriteName = "Hand_" + result;
         }
         summary.handManager = SceneKit.Add<HandManager>("Hands", panel);
@@ -425,10 +433,14 @@ public static class MasterLevelScene
     // A trigger launching the tutorial of that type: a panel with its text and a close button.
     static T Tutorial<T>(GameObject parent, Player.TUTORIAL_TYPE type, string text) where T : Abstract_SAS_Trigger
     {
-        GameObject panel = SceneKit.Prefab("Tutorial_" + type);
-        panel.AddComponent<TutorialPanel>();
-        panel.AddComponent<UILabel>().text = text;
-        SceneKit.Button("CloseTutorial", panel, panel, "Close");
+        GameObject panel = SceneKit.Asset("Tutorial_" + type, () =>
+        {
+            GameObject p = SceneKit.Prefab("Tutorial_" + type);
+            p.AddComponent<TutorialPanel>();
+            p.AddComponent<UILabel>().text = text;
+            SceneKit.Button("CloseTutorial", p, p, "Close");
+            return p;
+        });
 
         SAS_ShowTutorial show = SceneKit.Add<SAS_ShowTutorial>("TutorialTrigger_" + type, parent);
         show.type = type;

@@ -41,10 +41,14 @@ public static class ShopScene
         SceneKit.Add<TutorialManager>("TutorialManager");
         SceneKit.Add<TutorialPosition>("TutorialPosition");
         // A popup with its text and a Close button, as MasterLevel's tutorials.
-        GameObject panel = SceneKit.Prefab("Tutorial_DRAGON_SKILLS");
-        panel.AddComponent<TutorialPanel>();
-        panel.AddComponent<UILabel>().text = "Your dragon has hatched! Tap the skill with the arrow to teach it its first spell.";
-        SceneKit.Button("CloseTutorial", panel, panel, "Close");
+        GameObject panel = SceneKit.Asset("Tutorial_DRAGON_SKILLS", () =>
+        {
+            GameObject p = SceneKit.Prefab("Tutorial_DRAGON_SKILLS");
+            p.AddComponent<TutorialPanel>();
+            p.AddComponent<UILabel>().text = "Your dragon has hatched! Tap the skill with the arrow to teach it its first spell.";
+            SceneKit.Button("CloseTutorial", p, p, "Close");
+            return p;
+        });
         SAS_ShowTutorial tutorial = SceneKit.Add<SAS_ShowTutorial>("TutorialTrigger_DRAGON_SKILLS");
         tutorial.type = Player.TUTORIAL_TYPE.DRAGON_SKILLS;
         tutorial.tutorialPanelPrefab = panel;
@@ -112,16 +116,7 @@ public static class ShopScene
         egg.AddComponent<UISprite>().spriteName = "Shop_Egg";
         DragonEgg dragonEgg = egg.AddComponent<DragonEgg>();
         dragonEgg.crackArrow = SceneKit.Sprite("CrackArrow", egg, "Shop_CrackArrow").gameObject;
-        GameObject notReady = SceneKit.Prefab("NotReady");
-        notReady.AddComponent<UILabel>().text = "Not ready yet!";
-        AnimationClip pop = new AnimationClip();
-        pop.name = "Pop";
-        pop.SetCurve("", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 1f)));
-        pop.SetCurve("", typeof(Transform), "localScale.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 1f)));
-        Animation animation = notReady.AddComponent<Animation>();
-        animation.AddClip(pop, pop.name);
-        animation.clip = pop;
-        dragonEgg.notReadyLabelPrefab = notReady.transform;
+        dragonEgg.notReadyLabelPrefab = SceneKit.Asset("NotReady", NotReadyPrefab);
 
         for (int level = 0; level <= 4; level++)
         {
@@ -136,6 +131,20 @@ public static class ShopScene
             show.target.AddComponent<UISprite>().spriteName = "Shop_Dragon" + level;
             show.target.AddComponent<PokeDragon>();
         }
+    }
+
+    static Transform NotReadyPrefab()
+    {
+        GameObject notReady = SceneKit.Prefab("NotReady");
+        notReady.AddComponent<UILabel>().text = "Not ready yet!";
+        AnimationClip pop = new AnimationClip();
+        pop.name = "Pop";
+        pop.SetCurve("", typeof(Transform), "localScale.x", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 1f)));
+        pop.SetCurve("", typeof(Transform), "localScale.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.2f, 1f)));
+        Animation animation = notReady.AddComponent<Animation>();
+        animation.AddClip(pop, pop.name);
+        animation.clip = pop;
+        return notReady.transform;
     }
 
     static void SkillPanels()

@@ -18,24 +18,22 @@ public static class StageContentScenes
         LevelConfig config = SceneKit.Add<LevelConfig>("LevelConfig");
         for (int table = 1; table <= 10; table++)
         {
-            int positions;
-            config.configs[table - 1] = Table(stage, table, out positions);
-            config.deckCards[table - 1] = positions + 12 - stage / 4;
+            config.configs[table - 1] = SceneKit.Asset("lvl" + stage + "/Table" + table, () => Table(stage, table));
+            config.deckCards[table - 1] = config.configs[table - 1].transform.childCount + 12 - stage / 4;
         }
         config.backgroundTexture = new Texture2D();
         config.backgroundTexture.name = "lvl" + stage + "_background";
-        config.atmospherics = new Transform[] { SceneKit.Prefab<ParticleSystem>("Atmospherics").transform };
+        config.atmospherics = new Transform[] { SceneKit.Asset("lvl" + stage + "/Atmospherics", () => SceneKit.Prefab<ParticleSystem>("Atmospherics")).transform };
     }
 
     // Table t: columns A, B, ... of 2 or 3 cards (6 to 12 in all), each card covering the one below it
     // and, from the first and third rows, the one below to its right. From stage 2 on, some tables put an
     // obstruction on the bottom-right card, which covers nothing, and its tools on cards above it: stones
     // from stage 2, bushes from 3, thorns from 4. Every third table has a wild card.
-    static GameObject Table(int stage, int t, out int positions)
+    static GameObject Table(int stage, int t)
     {
         int cols = 3 + t % 2;
         int rows = t <= 3 ? 2 : 3;
-        positions = cols * rows;
         GameObject root = SceneKit.Prefab("Table" + t);
         CardPosition[,] grid = new CardPosition[cols, rows];
         for (int r = 0; r < rows; r++)

@@ -15,8 +15,10 @@ namespace UnityEngine
         private static string playerPrefsFile;
         private static bool inFrame;
 
-        // Every GameObject not yet destroyed, prefabs included, in creation order.
+        // Every GameObject not yet destroyed and not part of a prefab, in creation order.
         internal static readonly List<GameObject> objects = new List<GameObject>();
+        // The prefabs' objects, kept out of the walks over objects that every frame does.
+        internal static readonly List<GameObject> prefabObjects = new List<GameObject>();
         internal static int frame;
         // While above zero, objects coming alive wait: a scene builder or a clone is not finished.
         internal static int deferDepth;
@@ -61,7 +63,21 @@ namespace UnityEngine
         {
             GameObject prefab = new GameObject(name);
             prefab.isPrefab = true;
+            MoveToPrefabs(prefab);
             return prefab;
+        }
+
+        internal static void MoveToPrefabs(GameObject go)
+        {
+            List<GameObject> gos = new List<GameObject>();
+            go.Collect(gos);
+            foreach (GameObject g in gos)
+            {
+                if (objects.Remove(g))
+                {
+                    prefabObjects.Add(g);
+                }
+            }
         }
 
         public static void PressKey(string key)
@@ -218,7 +234,15 @@ namespace UnityEngine
                     }
                 }
             }
+            foreach (GameObject go in prefabObjects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
             objects.Clear();
+            prefabObjects.Clear();
             destroyQueue.Clear();
             loading.Clear();
             Coroutine.running.Clear();
@@ -291,7 +315,10 @@ namespace UnityEngine
                 foreach (GameObject go in gos)
                 {
                     go.destroyed = true;
-                    objects.Remove(go);
+                    if (!objects.Remove(go))
+                    {
+                        prefabObjects.Remove(go);
+                    }
                 }
             }
             else if (comps.Count > 0)

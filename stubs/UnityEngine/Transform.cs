@@ -70,6 +70,10 @@ namespace UnityEngine
             if (newParent != null)
             {
                 newParent.children.Add(this);
+                if (newParent.Root.gameObject.isPrefab)
+                {
+                    Engine.MoveToPrefabs(gameObject);
+                }
             }
         }
 
