@@ -207,8 +207,7 @@ public class GameHost
 
     GameObject Find(string name)
     {
-        List<KeyValuePair<string, GameObject>> named = NamedObjects();
-        foreach (KeyValuePair<string, GameObject> pair in named)
+        foreach (KeyValuePair<string, GameObject> pair in NamedObjects())
         {
             if (pair.Key == name || pair.Key == name + "#1")
                 return pair.Value;

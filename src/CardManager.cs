@@ -22,7 +22,6 @@ public class CardManager : MonoBehaviour {
     /// </summary>
     public float cardExecutedDuration = 0.4f;
 
-    private int cardStreak;
     private bool comboActive;
     private bool comboNowUntilDeck;
     private float cheatMultiplier;
@@ -116,7 +115,7 @@ public class CardManager : MonoBehaviour {
     }
 
     private void RefreshCombo () {
-        bool active = cardStreak >= comboCardStreak || comboNowUntilDeck;
+        bool active = CardStreak >= comboCardStreak || comboNowUntilDeck;
         if (active != comboActive) {
             comboActive = active;
             NotificationCenter.DefaultCenter.PostNotification(gameObject, active ? "ComboActivated" : "ComboDeactivated");
@@ -127,6 +126,10 @@ public class CardManager : MonoBehaviour {
 
     #region SCORE
 
+    /// <summary>
+    /// Cards taken since the last deck draw.
+    /// </summary>
+    public int CardStreak { get; private set; }
     public int MaxCardStreak { get; private set; }
     public int Gold { get; private set; }
     public int ColumnsCleared { get; private set; }
@@ -184,7 +187,7 @@ public class CardManager : MonoBehaviour {
     #region HANDLERS
 
     private void LevelStarted () {
-        cardStreak = 0;
+        CardStreak = 0;
         comboNowUntilDeck = false;
         cheatMultiplier = 0f;
         executedUntil = 0f;
@@ -207,8 +210,8 @@ public class CardManager : MonoBehaviour {
     /// </summary>
     private void CardTaken () {
         maxStreakStack.Push(MaxCardStreak);
-        cardStreak++;
-        MaxCardStreak = Mathf.Max(MaxCardStreak, cardStreak);
+        CardStreak++;
+        MaxCardStreak = Mathf.Max(MaxCardStreak, CardStreak);
         RefreshCombo();
 
         int points = ComboActive ? comboCardGold : cardGold;
@@ -232,20 +235,20 @@ public class CardManager : MonoBehaviour {
         if (tailStack.Pop()) {
             ColumnsCleared--;
         }
-        cardStreak--;
+        CardStreak--;
         RefreshCombo();
     }
 
     private void DeckCardDrawn () {
-        drawnStreakStack.Push(cardStreak);
+        drawnStreakStack.Push(CardStreak);
         drawnComboNowStack.Push(comboNowUntilDeck);
-        cardStreak = 0;
+        CardStreak = 0;
         comboNowUntilDeck = false;
         RefreshCombo();
     }
 
     private void UndoDeckCardDrawn () {
-        cardStreak = drawnStreakStack.Pop();
+        CardStreak = drawnStreakStack.Pop();
         comboNowUntilDeck = drawnComboNowStack.Pop();
         RefreshCombo();
     }

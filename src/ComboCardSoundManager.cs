@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the taken-card sound a pitch step higher for each card of the streak; a deck draw or a new
-/// level goes back to the base pitch.
+/// Plays the taken-card sound a pitch step higher for each card of CardManager's streak, so a deck
+/// draw or a new level goes back to the base pitch.
 /// </summary>
 public class ComboCardSoundManager : MonoBehaviour {
 
@@ -11,30 +11,12 @@ public class ComboCardSoundManager : MonoBehaviour {
     public float pitchStep = 0.05f;
     public float maxPitch = 2f;
 
-    private int streak;
-
-    private void OnEnable () {
-        NotificationCenter.DefaultCenter.AddObserver(gameObject, "LevelStarted");
-        NotificationCenter.DefaultCenter.AddObserver(gameObject, "DeckCardDrawn");
-    }
-
-    private void OnDisable () {
-        NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "LevelStarted");
-        NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "DeckCardDrawn");
-    }
-
-    private void LevelStarted () {
-        streak = 0;
-    }
-
-    private void DeckCardDrawn () {
-        streak = 0;
-    }
-
+    /// <summary>
+    /// Played as the card starts its flight, before its CardTaken adds it to the streak.
+    /// </summary>
     public void PlayNext () {
         AudioObject audioObject = AudioController.Play(soundName);
-        audioObject.pitch = Mathf.Min(basePitch + pitchStep * streak, maxPitch);
-        streak++;
+        audioObject.pitch = Mathf.Min(basePitch + pitchStep * CardManager.Instance.CardStreak, maxPitch);
     }
 
 }

@@ -9,32 +9,9 @@ using Xunit;
 
 public class LevelTests : HostDriver
 {
-    // Each card tapped, then time for its take or draw to finish.
-    void Taps(params string[] names)
-    {
-        foreach (string name in names)
-            Run("tap " + name, "wait 0.5");
-    }
-
-    // The faces of the cards on the table that show them, in the screen's order.
-    static string[] Faces(string screen)
-    {
-        return Regex.Matches(screen, "CardFace(#\\d+)?: sprite \"(\\w+)\"").Select(m => m.Groups[2].Value).ToArray();
-    }
-
     static int Backs(string screen)
     {
         return Regex.Matches(screen, "CardBack(#\\d+)?: sprite").Count;
-    }
-
-    // Stage 1, table 1, dealt with seed 10: heads 10C 7D QS KD, 4H revealed below, foundation AS.
-    void EnterDealtStage1(params Player.ARTIFACT_TYPE[] artifacts)
-    {
-        NewPlayer("Ann");
-        foreach (Player.ARTIFACT_TYPE artifact in artifacts)
-            PlayerManager.Instance.Player.SetArtifact(artifact);
-        UnityEngine.Random.seed = 10;
-        EnterStage(1);
     }
 
     // With cheats on, f9 ends the level; the summary's Next deals the stage's next table.
@@ -48,9 +25,7 @@ public class LevelTests : HostDriver
     // The obstructed card takes no tap until the tool is taken, which clears it with its sound.
     void AssertToolOpens(string card, string tool, string sound)
     {
-        int from = World.Log.Count;
-        Run("tap " + card, "tap " + tool, "wait 0.5", "tap " + card);
-        List<string> log = LogFrom(from);
+        List<string> log = Logged("tap " + card, "tap " + tool, "wait 0.5", "tap " + card);
         Assert.Contains(card + " does not take taps now (disabled)", log);
         Assert.Contains("sound: " + sound, log);
         Assert.Equal("sound: CardRejected", log.Last());
@@ -59,8 +34,7 @@ public class LevelTests : HostDriver
     [Fact]
     public void LoadingFillsTheBarShowsTheTaleOnlyFromTheMapAndPlayStartsTheStage()
     {
-        NewPlayer("Ann");
-        PlayerManager.Instance.Player.SetArtifact(Player.ARTIFACT_TYPE.GLOVES);
+        NewPlayer().SetArtifact(Player.ARTIFACT_TYPE.GLOVES);
         Run("wait 1", "tap Play", "wait 3", "tap Stage1", "tap Stage1", "wait 1");
         string loading = Shown();
         Assert.Matches("LoadingProgress: slider 0\\.[0-9]", loading);
@@ -98,9 +72,7 @@ public class LevelTests : HostDriver
         Assert.Equal(new[] { "10C", "7D", "QS", "KD", "4H" }, Faces(table));
         Assert.Equal(3, Backs(table));
 
-        int from = World.Log.Count;
-        Run("tap 10C");
-        Assert.Contains("sound: CardRejected", LogFrom(from));
+        Assert.Contains("sound: CardRejected", Logged("tap 10C"));
         Assert.Equal(table, Shown());
 
         Taps("KD", "QS");
@@ -124,9 +96,7 @@ public class LevelTests : HostDriver
         string empty = Shown();
         Assert.Contains("Finish: button on", empty);
         Assert.DoesNotContain("DeckCard1", empty);
-        int from = World.Log.Count;
-        Run("tap Deck");
-        Assert.Contains("Deck does not take taps now (disabled)", LogFrom(from));
+        Assert.Contains("Deck does not take taps now (disabled)", Logged("tap Deck"));
 
         Run("tap Finish", "wait 1");
         Assert.Contains("SummaryPanel", Shown());
@@ -138,7 +108,7 @@ public class LevelTests : HostDriver
     [Fact]
     public void UndoTakesBackTakesAndDrawsAsOftenAsMaxUsesAllows()
     {
-        EnterDealtStage1(Player.ARTIFACT_TYPE.BOOTS);
+        EnterDealtStage1(player => player.SetArtifact(Player.ARTIFACT_TYPE.BOOTS));
         Assert.Contains("Undo: button off", Shown());
         Taps("KD");
         Assert.Contains("Undo: button on", Shown());
@@ -159,7 +129,7 @@ public class LevelTests : HostDriver
     [Fact]
     public void ToolsOpenStonesBushesAndThornsWithEffectAndSound()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         EnterStage(1);
         Run("type letmecheat", "key f10", "tap Menu", "tap BackToMenu", "wait 2");
         UnityEngine.Random.seed = 7;
@@ -211,7 +181,7 @@ public class LevelTests : HostDriver
     [Fact]
     public void FiveCardsWithoutADrawTurnTheComboOnForMoreGoldUntilTheNextDraw()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         UnityEngine.Random.seed = 2;
         EnterStage(1);
         Run("tap CloseTutorial");
@@ -237,7 +207,7 @@ public class LevelTests : HostDriver
         Run("tap Continue");
         Assert.DoesNotContain("LeaveQuestion", Shown());
 
-        Taps("KD", "QS", "Deck", "10C", "Deck", "8H", "7D", "Deck", "4H", "Deck", "KH", "Deck", "10S");
+        Taps(PerfectTable);
         string summary = Shown();
         Assert.Contains("SummaryPanel", summary);
         Assert.Contains("HandPerfect(Clone)", summary);
@@ -246,9 +216,7 @@ public class LevelTests : HostDriver
         Assert.Equal(2, player.GetStageResult(1).LastTableIndex);
         Assert.True(player.Gold > 0);
         // The summary's panel lies in front of the level.
-        int from = World.Log.Count;
-        Run("tap Undo");
-        Assert.Contains("Undo does not take taps now (covered by SummaryPanel)", LogFrom(from));
+        Assert.Contains("Undo does not take taps now (covered by SummaryPanel)", Logged("tap Undo"));
 
         Run("tap Next", "wait 1");
         Assert.Contains("StageName: text \"1-2 Meadow Gate\"", Shown());

@@ -1,7 +1,6 @@
 // Issue 4's jobs: the map, buying artifacts, their effects in a level, the dragon egg and skills.
 using System;
 using System.Text;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -19,15 +18,14 @@ public class MapShopTests : HostDriver
 
     static int Number(string screen, string name)
     {
-        return int.Parse(Regex.Match(screen, name + ": text \"(\\d+)\"").Groups[1].Value);
+        return int.Parse(Text(screen, name));
     }
 
     [Fact]
     public void MapOpensUnlockedStagesSelectsThenStartsAndReplaysAClearedStage()
     {
-        NewPlayer("Ann");
         // Stages 1 and 2 cleared, then Next (no short player path: twenty tables to clear).
-        Player player = PlayerManager.Instance.Player;
+        Player player = NewPlayer();
         for (int stage = 1; stage <= 2; stage++)
         {
             StageResult cleared = player.GetStageResult(stage);
@@ -50,9 +48,7 @@ public class MapShopTests : HostDriver
         Run("wait 3");
         Assert.Equal(At("P4"), At("Bird"));
 
-        int from = World.Log.Count;
-        Run("tap Stage4", "tap Stage1", "tap Stage2", "wait 0.5");
-        Assert.Contains("Stage4 does not take taps now (disabled)", LogFrom(from));
+        Assert.Contains("Stage4 does not take taps now (disabled)", Logged("tap Stage4", "tap Stage1", "tap Stage2", "wait 0.5"));
         Assert.Equal(At("Stage2").x - 7, At("Arrow").x);
         Run("tap Stage2", "wait 5");
         Assert.Contains("\"currentStageIndex\":2,", Saved());
@@ -65,11 +61,10 @@ public class MapShopTests : HostDriver
     [Fact]
     public void SkillsAreOfferedAtTheExpCapChosenConfirmedAndShown()
     {
-        NewPlayer("Ann");
         // Hatched as the egg test does it; a dragon of level 0 is at its exp cap of 0.
-        Player player = PlayerManager.Instance.Player;
+        Player player = NewPlayer();
         player.DragonHatched = true;
-        Run("wait 1", "tap Play", "wait 3", "tap Shop", "wait 3");
+        EnterShop();
         Assert.Contains("Skill1Arrow", Shown());
         Run("tap Skill1");
         string choice = Shown();
@@ -111,21 +106,17 @@ public class MapShopTests : HostDriver
     [Fact]
     public void ArtifactsEnlargeTheDeckAddUndoStepsLowerManaAndAddATenthToGoldAndExp()
     {
-        NewPlayer("Ann");
         // All bought, as the shop test buys one; the dragon knows Fire Claw (8 clubs, 6 with the ring).
-        Player player = PlayerManager.Instance.Player;
+        Player player = NewPlayer();
         foreach (Player.ARTIFACT_TYPE artifact in Enum.GetValues(typeof(Player.ARTIFACT_TYPE)))
             player.SetArtifact(artifact);
-        player.DragonHatched = true;
-        player.DragonLvl = 1;
-        player.SetSpellTypeByLevel(1, Player.SPELL_TYPE.SPELL_1_A);
+        Dragon(player, 1);
         EnterStage(1);
         Run("type letmecheat", "tap CloseTutorial");
 
-        for (int i = 0; i < 6; i++)
-            Run("key f4");
+        Fill(6);
         Assert.Contains("SpellProgress1: slider 1.00", Shown());
-        Run("tap Spell1", "tap " + CardTable.Instance.GetCurrentValidNormalHeads()[0].Card.name, "wait 1");
+        Run("tap Spell1", "tap " + Heads()[0].Card.name, "wait 1");
 
         int draws = 0;
         while (!Shown().Contains("Finish: button on") && draws < 40)
@@ -149,23 +140,18 @@ public class MapShopTests : HostDriver
         Assert.Equal(28, Number(summary, "LevelExp"));
     }
 
-    // Cheats on, the table ended at once (five or more cards left), the summary hurried.
-    void EndTable()
-    {
-        Run("key f9", "wait 0.5", "tap SummaryPanel", "wait 2.5");
-    }
-
     [Fact]
     public void ShopSellsAnArtifactForItsPriceAndGoesBackToTheMapOrOnToTheNextTable()
     {
-        NewPlayer("Ann");
-        Run("wait 1", "tap Play", "wait 3", "tap Shop", "wait 3", "tap Back", "wait 3");
+        NewPlayer();
+        EnterShop();
+        Run("tap Back", "wait 3");
         Assert.Equal("Map", Application.loadedLevelName);
 
         Run("tap Menu", "wait 2");
         EnterStage(1);
         Run("type letmecheat", "key f3");
-        EndTable();
+        FinishTable();
         Run("tap Shop", "wait 3", "tap Helm");
         string helm = Shown();
         Assert.Contains("BuyTitle: text \"Helm\"", helm);
@@ -192,8 +178,9 @@ public class MapShopTests : HostDriver
     [Fact]
     public void EggHatchesOnlyPastTheThirdTableAndTheGrownDragonSqueaksOnceASecond()
     {
-        NewPlayer("Ann");
-        Run("wait 1", "tap Play", "wait 3", "tap Shop", "wait 3", "tap Egg", "wait 0.5");
+        NewPlayer();
+        EnterShop();
+        Run("tap Egg", "wait 0.5");
         string early = Shown();
         Assert.Contains("NotReady(Clone): text \"Not ready yet!\"", early);
         Assert.DoesNotContain("CrackArrow", early);
@@ -205,7 +192,7 @@ public class MapShopTests : HostDriver
         Run("type letmecheat");
         for (int table = 1; table <= 3; table++)
         {
-            EndTable();
+            FinishTable();
             Run(table < 3 ? "tap Next" : "tap Shop", "wait 3");
         }
         Assert.Contains("CrackArrow: sprite", Shown());
@@ -217,8 +204,6 @@ public class MapShopTests : HostDriver
         string grown = Shown();
         Assert.Contains("Dragon1: sprite \"Shop_Dragon1\"", grown);
         Assert.DoesNotContain("Egg", grown);
-        int from = World.Log.Count;
-        Run("tap Dragon1", "wait 0.5", "tap Dragon1", "wait 0.6", "tap Dragon1");
-        Assert.Equal(2, LogFrom(from).FindAll(l => l == "sound: DragonPoked").Count);
+        Assert.Equal(2, Sounds(Logged("tap Dragon1", "wait 0.5", "tap Dragon1", "wait 0.6", "tap Dragon1"), "DragonPoked"));
     }
 }

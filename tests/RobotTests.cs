@@ -9,7 +9,7 @@ public class RobotTests : HostDriver
     public void RobotPlaysFirstTableFromMainMenuRecordsDeckUseAndResetDeletesIt()
     {
         UnityEngine.Random.seed = 9;
-        NewPlayer("Ann");
+        NewPlayer();
         Run("type letmecheat", "key f11");
         // Until the result is saved; the next table soon refills the deck.
         for (int i = 0; i < 3000 && !World.Log.Any(l => l.StartsWith("Results saved")); i++)

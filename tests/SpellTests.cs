@@ -13,22 +13,12 @@ public class SpellTests : HostDriver
     // cheats are on, so f4 adds a mana of each colour.
     void Learned(bool b, int manaClubs = 0)
     {
-        NewPlayer("Ann");
-        Player player = PlayerManager.Instance.Player;
-        player.DragonHatched = true;
-        player.DragonLvl = 4;
-        for (int level = 1; level <= 4; level++)
-            player.SetSpellTypeByLevel(level, (Player.SPELL_TYPE)(2 * level - (b ? 1 : 2)));
+        Player player = NewPlayer();
+        Dragon(player, 4, b);
         player.ManaClubs = manaClubs;
         Random.seed = 6;
         EnterStage(1);
         Run("type letmecheat");
-    }
-
-    void Fill(int mana)
-    {
-        for (int i = 0; i < mana; i++)
-            Run("key f4");
     }
 
     static float Bar(string screen, int level)
@@ -37,25 +27,10 @@ public class SpellTests : HostDriver
         return float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
     }
 
-    // The table's cards by name: face up, or all of them (a face-down card's name is its hidden face).
-    static List<string> FaceUp(string screen)
-    {
-        return Regex.Matches(screen, "CardFace(#\\d+)?: sprite \"([^\"]+)\"").Select(m => m.Groups[2].Value).ToList();
-    }
-
+    // The table's cards by name (a face-down card's name is its hidden face).
     static List<string> OnTable()
     {
         return Engine.ActiveObjects().Select(g => g.GetComponent<Card>()).Where(c => c != null && c.CardPosition != null && c.CardPosition.Valid).Select(c => c.name).ToList();
-    }
-
-    static List<CardPosition> Heads()
-    {
-        return CardTable.Instance.GetCurrentValidNormalHeads();
-    }
-
-    int Sounds(string name, int from)
-    {
-        return LogFrom(from).Count(l => l == "sound: " + name);
     }
 
     // One mana over the cost of 8 is not kept (the cast leaves none); a full bar pulses; the deck
@@ -91,12 +66,11 @@ public class SpellTests : HostDriver
         Fill(8);
         List<string> heads = Heads().Select(p => p.Card.name).ToList();
         int cards = OnTable().Count;
-        int from = World.Log.Count;
-        Run("tap Spell1", "wait 2");
+        List<string> log = Logged("tap Spell1", "wait 2");
         int smashed = heads.Count(h => !OnTable().Contains(h));
         Assert.InRange(smashed, 1, 3);
         Assert.Equal(cards - smashed, OnTable().Count);
-        Assert.Equal(smashed, Sounds("FireClaw", from));
+        Assert.Equal(smashed, Sounds(log, "FireClaw"));
     }
 
     [Fact]
@@ -140,12 +114,12 @@ public class SpellTests : HostDriver
     {
         Learned(true);
         Fill(12);
-        int faceDown = OnTable().Count - FaceUp(Shown()).Count;
+        int faceDown = OnTable().Count - Faces(Shown()).Count;
         Run("tap Spell3", "wait 0.2");
         Assert.NotEqual(0f, CardTable.Instance.transform.localPosition.y);
         Run("wait 1");
         Assert.Equal(0f, CardTable.Instance.transform.localPosition.y);
-        int revealed = FaceUp(Shown()).Count - (OnTable().Count - faceDown);
+        int revealed = Faces(Shown()).Count - (OnTable().Count - faceDown);
         Assert.Equal(Mathf.RoundToInt(faceDown * 0.35f), revealed);
         Assert.NotEqual(0, revealed);
     }
@@ -162,7 +136,7 @@ public class SpellTests : HostDriver
         Assert.Contains("FireBreathAim: sprite", Shown());
         Run("tap " + chain[0], "wait 3");
         Assert.Empty(chain.Intersect(OnTable()));
-        Assert.Equal(2, Sounds("CardExploded", from));
+        Assert.Equal(2, Sounds(LogFrom(from), "CardExploded"));
         Assert.Contains("SpellProgress4: slider 0.00", Shown());
     }
 
@@ -172,10 +146,9 @@ public class SpellTests : HostDriver
         Learned(true);
         Fill(15);
         List<string> heads = Heads().Select(p => p.Card.name).ToList();
-        int from = World.Log.Count;
-        Run("tap Spell4", "wait 4");
+        List<string> log = Logged("tap Spell4", "wait 4");
         Assert.Empty(heads.Intersect(OnTable()));
-        Assert.Equal(heads.Count, Sounds("CardExploded", from));
+        Assert.Equal(heads.Count, Sounds(log, "CardExploded"));
     }
 
     // Mana comes from taken cards and the save, goes back on undo, is spent only by a cast (the
@@ -186,9 +159,7 @@ public class SpellTests : HostDriver
         Learned(false, 6);
         string start = Shown();
         Assert.Equal(0.75f, Bar(start, 1));
-        int from = World.Log.Count;
-        Run("tap Spell1");
-        Assert.Equal(1, Sounds("SpellButtonClickReject", from));
+        Assert.Equal(1, Sounds(Logged("tap Spell1"), "SpellButtonClickReject"));
 
         CardPosition taken;
         while ((taken = Heads().FirstOrDefault(p => CardManager.Instance.CanCardBeTaken(p.Card))) == null)
@@ -201,9 +172,7 @@ public class SpellTests : HostDriver
         Assert.Equal(before, Bar(Shown(), level));
 
         PlayerManager.Instance.Player.SetArtifact(Player.ARTIFACT_TYPE.RING);
-        from = World.Log.Count;
-        Run("tap Spell1", "tap " + Heads()[0].Card.name, "wait 1");
-        Assert.Equal(1, Sounds("SpellButtonClick", from));
+        Assert.Equal(1, Sounds(Logged("tap Spell1", "tap " + Heads()[0].Card.name, "wait 1"), "SpellButtonClick"));
         Run("key f9", "wait 10");
         Assert.Contains("SpellsNote: text \"(spells used: 1)\"", Shown());
         Assert.Equal(0, PlayerManager.Instance.Player.ManaClubs);

@@ -1,7 +1,5 @@
 // Issue 3's jobs, played through GameHost with a player's commands: boot and splash, new player,
 // profiles, options, exit and play.
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -43,7 +41,7 @@ public class StartTests : HostDriver
     [Fact]
     public void ProfilesSelectDeleteAndSurviveRestart()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         AddPlayer("Bob");
         Run("tap ChangePlayer", "wait 0.2");
         string list = Shown();
@@ -69,7 +67,7 @@ public class StartTests : HostDriver
     [Fact]
     public void OptionsChangeVolumeAtOnceApplySavesAndSettingsComeBack()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         Run("tap Options", "slide MusicSlider 0.3", "slide SoundsSlider 0.6");
         Assert.Contains("volume: Music 0.3", World.Log);
         Assert.Contains("volume: Sounds 0.6", World.Log);
@@ -90,15 +88,13 @@ public class StartTests : HostDriver
         Assert.Contains("SoundsSlider: slider 0.60", panel);
         Assert.Contains("Fullscreen: checkbox on", panel);
 
-        from = World.Log.Count;
-        Run("check Fullscreen", "tap Apply");
-        Assert.Contains("screen: 1024x768 windowed", LogFrom(from));
+        Assert.Contains("screen: 1024x768 windowed", Logged("check Fullscreen", "tap Apply"));
     }
 
     [Fact]
     public void ExitQuits()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         Assert.False(Run("tap Exit"));
         Assert.Contains("application quit", World.Log);
     }
@@ -106,13 +102,12 @@ public class StartTests : HostDriver
     [Fact]
     public void PlayFadesOutThenLoadsMap()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         Run("tap Play", "wait 0.1");
         string fading = Shown();
         Assert.Contains("scene: MM", fading);
         Assert.Contains("SceneService: fader", fading);
         Run("wait 1");
-        // Until the map issue registers "Map", the engine reports the load it was asked for.
-        Assert.True(Application.loadedLevelName == "Map" || World.Log.Contains("Error: Level 'Map' couldn't be loaded because it has not been registered"));
+        Assert.Equal("Map", Application.loadedLevelName);
     }
 }

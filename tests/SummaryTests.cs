@@ -2,44 +2,11 @@
 // the outro, replays and the shop, gold and exp kept by the player.
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class SummaryTests : HostDriver
 {
-    // With this seed the first table of stage 1 is cleared by these taps, the longest streak being 2.
-    static readonly string[] PerfectTable = { "KD", "QS", "Deck", "10C", "Deck", "8H", "7D", "Deck", "4H", "Deck", "KH", "Deck", "10S" };
-
-    void PlayPerfectFirstTable(System.Action<Player> setUp = null)
-    {
-        NewPlayer("Ann");
-        if (setUp != null)
-            setUp(PlayerManager.Instance.Player);
-        Random.seed = 10;
-        EnterStage(1);
-        foreach (string card in PerfectTable)
-            Run("tap " + card, "wait 0.5");
-    }
-
-    // The key phrase turns the level's cheats on (a second time, off) in each level scene loaded.
-    void Cheats()
-    {
-        Run("type letmecheat");
-    }
-
-    // f9 ends the table; a tap hurries the summary.
-    void FinishTable()
-    {
-        Run("key f9", "wait 0.5", "tap SummaryPanel", "wait 3");
-    }
-
-    static string Text(string screen, string name)
-    {
-        Match m = Regex.Match(screen, "\n  " + name + ": text \"([^\"]*)\"");
-        return m.Success ? m.Groups[1].Value : null;
-    }
-
     static string HandResult(int hand)
     {
         Transform spot = GameObject.Find("Hand" + hand).transform;
@@ -49,7 +16,8 @@ public class SummaryTests : HostDriver
     [Fact]
     public void SummaryLinesAppearInTurnAndCountUp()
     {
-        PlayPerfectFirstTable();
+        EnterDealtStage1();
+        Taps(PerfectTable);
         string[] lines = { "LevelScore", "Bonus", "Multiplier", "LevelTotal", "ColumnsExp", "SpellsExp", "LevelExp" };
         List<string> appeared = new List<string>();
         HashSet<string> scores = new HashSet<string>();
@@ -84,11 +52,12 @@ public class SummaryTests : HostDriver
     [Fact]
     public void TapHurriesSummaryAndHandsShowEachTablesResult()
     {
-        PlayPerfectFirstTable();
+        EnterDealtStage1();
+        Taps(PerfectTable);
         Run("wait 0.5", "tap SummaryPanel", "wait 3");
         Assert.Equal("40", Text(Shown(), "LevelExp"));
-        Cheats();
-        Run("tap Next", "wait 1", "tap W2", "wait 0.5", "tap WildCard2", "wait 0.5", "tap AC", "wait 0.5");
+        Run("type letmecheat", "tap Next", "wait 1");
+        Taps("W2", "WildCard2", "AC");
         FinishTable();
         Run("tap Next", "wait 1");
         FinishTable();
@@ -99,28 +68,26 @@ public class SummaryTests : HostDriver
     [Fact]
     public void NextDealsNextTableThenNextStageAndAfterStage20TheOutro()
     {
-        NewPlayer("Ann");
+        Player player = NewPlayer();
         EnterStage(1);
-        Cheats();
+        Run("type letmecheat");
         FinishTable();
         Run("tap Next", "wait 1");
         Assert.Equal("1-2 Meadow Gate", Text(Shown(), "StageName"));
 
         // Tables 2 to 9 played: the table now dealt counts as the tenth.
-        PlayerManager.Instance.Player.GetCurrentStageResult().LastTableIndex = 10;
+        player.GetCurrentStageResult().LastTableIndex = 10;
         FinishTable();
         Run("tap Next", "wait 3");
         Assert.Contains("LoadingBackground: texture \"lvl2_background\"", Shown());
-        Assert.Equal(2, PlayerManager.Instance.Player.LastStageIndex);
+        Assert.Equal(2, player.LastStageIndex);
         Run("tap Play", "wait 2");
         Assert.Equal("2-1 Old Mill", Text(Shown(), "StageName"));
-        Cheats();
-        Run("key f10");
+        Run("type letmecheat", "key f10");
 
         Run("tap Menu", "tap BackToMenu", "wait 3", "tap Play", "wait 3", "tap Stage20", "tap Stage20", "wait 5");
-        PlayerManager.Instance.Player.GetCurrentStageResult().LastTableIndex = 10;
-        Run("tap Play", "wait 2");
-        Cheats();
+        player.GetCurrentStageResult().LastTableIndex = 10;
+        Run("tap Play", "wait 2", "type letmecheat");
         FinishTable();
         Run("tap Next", "wait 2");
         Assert.Contains("scene: Outro", Shown());
@@ -134,9 +101,9 @@ public class SummaryTests : HostDriver
     [Fact]
     public void FiveFailedHandsOfferReplayNotNextOrShopAndReplayLevelAndShopGoOn()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         EnterStage(1);
-        Cheats();
+        Run("type letmecheat");
         FinishTable();
         Run("tap ReplayLevel", "wait 1");
         Assert.Equal("1-1 Meadow Gate", Text(Shown(), "StageName"));
@@ -145,7 +112,7 @@ public class SummaryTests : HostDriver
         Assert.Contains("scene: Shop", Shown());
         Run("tap Back", "wait 3", "tap Play", "wait 2");
         Assert.Equal("1-2 Meadow Gate", Text(Shown(), "StageName"));
-        Cheats();
+        Run("type letmecheat");
         for (int table = 2; table < 5; table++)
         {
             FinishTable();
@@ -165,13 +132,14 @@ public class SummaryTests : HostDriver
     public void GoldAndExpAreAddedAndSavedWithExpCappedAtTheDragonLevel()
     {
         // Owning the shield and belt, with a hatched dragon 20 exp short of its cap.
-        PlayPerfectFirstTable(player =>
+        EnterDealtStage1(player =>
         {
             player.SetArtifact(Player.ARTIFACT_TYPE.SHIELD);
             player.SetArtifact(Player.ARTIFACT_TYPE.BELT);
             player.DragonLvl = 1;
             player.Exp = 980;
         });
+        Taps(PerfectTable);
         Run("wait 0.5", "tap SummaryPanel", "wait 4");
         string screen = Shown();
         Assert.Equal("436", Text(screen, "LevelTotal"));

@@ -9,7 +9,7 @@ public class TutorialCheatTests : HostDriver
     [Fact]
     public void TutorialShowsOncePerPlayerAndQueuedOnesFollowOneAtATimeAfterClose()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         EnterStage(1);
         Assert.Contains("Tutorial_LEARN(Clone): text", Shown());
 
@@ -38,7 +38,7 @@ public class TutorialCheatTests : HostDriver
     [Fact]
     public void AceAsFoundationTheSecondTimeShowsTheCircleTutorial()
     {
-        NewPlayer("Ann");
+        NewPlayer();
         Random.seed = 3;
         EnterStage(1);
         Run("tap CloseTutorial", "wait 1");
@@ -86,9 +86,8 @@ public class TutorialCheatTests : HostDriver
     [Fact]
     public void HatchingTheDragonInTheShopShowsItsSkillsTutorial()
     {
-        NewPlayer("Ann");
-        PlayerManager.Instance.Player.LastStageIndex = 2;
-        Run("wait 1", "tap Play", "wait 3", "tap Shop", "wait 3");
+        NewPlayer().LastStageIndex = 2;
+        EnterShop();
         Assert.DoesNotContain("Tutorial_", Shown());
         Run("tap Egg", "wait 1");
         Assert.Contains("Tutorial_DRAGON_SKILLS(Clone): text", Shown());
@@ -170,11 +169,7 @@ public class TutorialCheatTests : HostDriver
     [Fact]
     public void CheatKeysDoNothingUntilThePhraseIsTypedThenEachWorks()
     {
-        NewPlayer("Ann");
-        Player player = PlayerManager.Instance.Player;
-        player.DragonHatched = true;
-        player.SetSpellTypeByLevel(1, Player.SPELL_TYPE.SPELL_1_A);
-        player.DragonLvl = 1;
+        Dragon(NewPlayer(), 1);
         EnterStage(1);
         Run("tap CloseTutorial", "wait 1");
         Assert.Contains("Tutorial_SKILLS", Shown());

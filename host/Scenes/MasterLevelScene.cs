@@ -430,8 +430,8 @@ public static class MasterLevelScene
         firstEnd.onLevelEnd = true;
     }
 
-    // A trigger launching the tutorial of that type: a panel with its text and a close button.
-    static T Tutorial<T>(GameObject parent, Player.TUTORIAL_TYPE type, string text) where T : Abstract_SAS_Trigger
+    // A trigger launching the tutorial of that type: a panel with its text and a close button (the Shop has one too).
+    public static T Tutorial<T>(GameObject parent, Player.TUTORIAL_TYPE type, string text) where T : Abstract_SAS_Trigger
     {
         GameObject panel = SceneKit.Asset("Tutorial_" + type, () =>
         {

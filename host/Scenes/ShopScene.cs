@@ -8,6 +8,7 @@ public static class ShopScene
 {
     // In Player.ARTIFACT_TYPE order: chest, leggings, helm, shield, sword, ring, belt, gloves, boots.
     static readonly int[] prices = { 1000, 1200, 1500, 2500, 2000, 3000, 2500, 3500, 4000 };
+    static readonly Player.ARTIFACT_TYPE[] artifacts = (Player.ARTIFACT_TYPE[])Enum.GetValues(typeof(Player.ARTIFACT_TYPE));
 
     public static void Register()
     {
@@ -40,19 +41,7 @@ public static class ShopScene
 
         SceneKit.Add<TutorialManager>("TutorialManager");
         SceneKit.Add<TutorialPosition>("TutorialPosition");
-        // A popup with its text and a Close button, as MasterLevel's tutorials.
-        GameObject panel = SceneKit.Asset("Tutorial_DRAGON_SKILLS", () =>
-        {
-            GameObject p = SceneKit.Prefab("Tutorial_DRAGON_SKILLS");
-            p.AddComponent<TutorialPanel>();
-            p.AddComponent<UILabel>().text = "Your dragon has hatched! Tap the skill with the arrow to teach it its first spell.";
-            SceneKit.Button("CloseTutorial", p, p, "Close");
-            return p;
-        });
-        SAS_ShowTutorial tutorial = SceneKit.Add<SAS_ShowTutorial>("TutorialTrigger_DRAGON_SKILLS");
-        tutorial.type = Player.TUTORIAL_TYPE.DRAGON_SKILLS;
-        tutorial.tutorialPanelPrefab = panel;
-        tutorial.gameObject.AddComponent<SAS_Trigger_DragonHatched>().action = tutorial;
+        MasterLevelScene.Tutorial<SAS_Trigger_DragonHatched>(null, Player.TUTORIAL_TYPE.DRAGON_SKILLS, "Your dragon has hatched! Tap the skill with the arrow to teach it its first spell.");
     }
 
     static void ExpLabel()
@@ -76,7 +65,6 @@ public static class ShopScene
         buy.description = SceneKit.Label("BuyDescription", buy.panel.gameObject, string.Empty);
         buy.buyButton = SceneKit.Button("Buy", buy.panel.gameObject, buy.gameObject, "BuyTapped", true).GetComponent<UIImageButton>();
         SceneKit.Button("Cancel", buy.panel.gameObject, buy.gameObject, "CancelTapped");
-        Player.ARTIFACT_TYPE[] artifacts = (Player.ARTIFACT_TYPE[])Enum.GetValues(typeof(Player.ARTIFACT_TYPE));
         buy.panelDefinitions = new BuyItemPanel.PanelDefinition[artifacts.Length];
         for (int i = 0; i < artifacts.Length; i++)
         {
@@ -89,7 +77,6 @@ public static class ShopScene
     // Per artifact: on the shelf while not owned (tap to buy), worn once owned.
     static void Artifacts()
     {
-        Player.ARTIFACT_TYPE[] artifacts = (Player.ARTIFACT_TYPE[])Enum.GetValues(typeof(Player.ARTIFACT_TYPE));
         for (int i = 0; i < artifacts.Length; i++)
         {
             string name = artifacts[i].ToString().Substring(0, 1) + artifacts[i].ToString().Substring(1).ToLowerInvariant();
