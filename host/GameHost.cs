@@ -88,6 +88,12 @@ public class GameHost
         GameObject go = Find(name);
         if (go == null)
             return;
+        // A tap on a shown part lands on the collider of the object that holds it.
+        Transform holder = go.transform;
+        while (holder != null && holder.GetComponent<Collider>() == null)
+            holder = holder.parent;
+        if (holder != null)
+            go = holder.gameObject;
         Collider collider = go.GetComponent<Collider>();
         if (collider != null && !collider.enabled)
         {

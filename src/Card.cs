@@ -22,7 +22,6 @@ public class Card : MonoBehaviour {
         }
         set {
             definition = value;
-            name = definition.FaceSpriteName;
             faceSprite.spriteName = definition.FaceSpriteName;
             coverSprite.spriteName = CardDefinition.CoverSpriteName;
         }
@@ -52,7 +51,11 @@ public class Card : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// A card facing the player goes by its face's name, a face-down one by none of its own.
+    /// </summary>
     public void Flip(bool facePlayer, bool animate) {
+        name = facePlayer ? definition.FaceSpriteName : "Card";
         Anim.FlipCard(facePlayer, animate);
     }
 

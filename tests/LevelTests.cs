@@ -22,11 +22,12 @@ public class LevelTests : HostDriver
         Run("tap Next", "wait 1");
     }
 
-    // The obstructed card takes no tap until the tool is taken, which clears it with its sound.
+    // The obstructed card (face up, or face down and so nameless) takes no tap until the tool is
+    // taken, which clears it with its sound.
     void AssertToolOpens(string card, string tool, string sound)
     {
-        List<string> log = Logged("tap " + card, "tap " + tool, "wait 0.5", "tap " + card);
-        Assert.Contains(card + " does not take taps now (disabled)", log);
+        Assert.DoesNotContain("sound: CardTaken", Logged("tap " + card));
+        List<string> log = Logged("tap " + tool, "wait 0.5", "tap " + card);
         Assert.Contains("sound: " + sound, log);
         Assert.Equal("sound: CardRejected", log.Last());
     }

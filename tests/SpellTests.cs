@@ -130,12 +130,12 @@ public class SpellTests : HostDriver
         Learned(false);
         Fill(15);
         CardPosition head = Heads()[0];
-        string[] chain = { head.Card.name, head.successors[0].Card.name };
+        CardPosition[] chain = { head, head.successors[0] };
         int from = World.Log.Count;
         Run("tap Spell4", "wait 0.2");
         Assert.Contains("FireBreathAim: sprite", Shown());
-        Run("tap " + chain[0], "wait 3");
-        Assert.Empty(chain.Intersect(OnTable()));
+        Run("tap " + head.Card.name, "wait 3");
+        Assert.All(chain, position => Assert.False(position.Valid));
         Assert.Equal(2, Sounds(LogFrom(from), "CardExploded"));
         Assert.Contains("SpellProgress4: slider 0.00", Shown());
     }
