@@ -109,7 +109,7 @@ public class SummaryManager : MonoBehaviour {
 		nextButton.SetActive(!handManager.HasStageFailed());
 		replayButton.SetActive(handManager.HasStageFailed());
 		// A perfect last level has nothing to improve, so replaying it is not offered.
-		replayLevelButton.SetActive(!handManager.LastLevelPerfect);
+		replayLevelButton.SetActive(!handManager.LastLevelPerfect && !handManager.HasStageFailed());
 		
 		yield return new WaitForSeconds(0.1f);
 

@@ -123,6 +123,7 @@ public class SummaryTests : HostDriver
         Assert.Contains("Replay: button on", summary);
         Assert.DoesNotContain("Next:", summary);
         Assert.DoesNotContain("Shop:", summary);
+        Assert.DoesNotContain("ReplayLevel:", summary);
         Run("tap Replay", "wait 3", "tap Play", "wait 2");
         Assert.Equal("1-1 Meadow Gate", Text(Shown(), "StageName"));
         Assert.All(PlayerManager.Instance.Player.GetCurrentStageResult().cardsLeft, left => Assert.Equal(-1, left));
