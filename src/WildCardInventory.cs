@@ -13,7 +13,6 @@ public class WildCardInventory : MonoBehaviour {
     /// <summary>
     /// The definitions of ranks 1 to 13 that collected ranks are shown with.
     /// </summary>
-    public CardDefinition[] wildCardDefinitions;
     public Vector3 cardOffset = new Vector3(0.22f, 0f, 0f);
 
     private List<WildCard> wildCards = new List<WildCard>();
@@ -112,7 +111,7 @@ public class WildCardInventory : MonoBehaviour {
     }
 
     private CardDefinition GetWildCardDefinition (int rank) {
-        foreach (CardDefinition definition in wildCardDefinitions) {
+        foreach (CardDefinition definition in Croupier.Instance.wildCardDefinitions) {
             if (definition.Rank == rank) {
                 return definition;
             }

@@ -78,7 +78,6 @@ public static class MasterLevelScene
         WildCardInventory wildCards = SceneKit.Add<WildCardInventory>("WildCards", cam);
         wildCards.transform.localPosition = new Vector3(0.3f, -0.6f, 0f);
         wildCards.wildCardPrefab = SceneKit.Asset("WildCard", WildCardPrefab);
-        wildCards.wildCardDefinitions = wildDefinitions;
 
         BuildEffects(cam, effectCam, deck, wildCards.gameObject);
         BuildSpells(cam);
