@@ -49,6 +49,14 @@ public static class SceneKit
         return go;
     }
 
+    // A window over the level or shop: a full-screen collider, moved to z in front of what lies behind
+    // it once its own widgets are under it, so that they come to the front with it.
+    public static void Modal(GameObject panel, float z)
+    {
+        panel.AddComponent<FullScreenCollider>();
+        panel.transform.localPosition = new Vector3(0f, 0f, z);
+    }
+
     // A prefab is an asset: built once a run and handed again on later loads (Engine.Reset destroys it).
     public static T Asset<T>(string key, Func<T> make) where T : UnityEngine.Object
     {

@@ -73,10 +73,12 @@ public class MapShopTests : HostDriver
         Assert.Contains("SkillB: sprite \"Spell_ice_claw\"", choice);
         Run("tap SkillCancel");
         Assert.DoesNotContain("ChooseWindow", Shown());
-        Run("tap Skill1", "tap SkillB", "tap Reconsider");
+        // A second tap on what lies behind an open window is refused.
+        Run("tap Skill1", "tap SkillB", "tap SkillB", "tap Reconsider");
         string back = Shown();
         Assert.Contains("ChooseWindow", back);
         Assert.DoesNotContain("Confirm", back);
+        Assert.Contains("Skill1 does not take taps now (covered by ChoosePanel)", Logged("tap Skill1"));
         Run("tap SkillA", "tap Confirm", "wait 0.5");
         string learned = Shown();
         Assert.Contains("Skill1: sprite \"Spell_fire_claw\"", learned);

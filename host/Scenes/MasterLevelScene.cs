@@ -31,6 +31,7 @@ public static class MasterLevelScene
         SceneKit.Label("LeaveQuestion", manager.mmReallyPanel, "Leave the level?");
         SceneKit.Button("Continue", manager.mmReallyPanel, m, "ContinuePlaying");
         SceneKit.Button("BackToMenu", manager.mmReallyPanel, m, "BackToMenu");
+        SceneKit.Modal(manager.mmReallyPanel, -0.1f);
         manager.mmReallyPanel.SetActive(false);
 
         // Finish is on while the deck is empty, and off again once the level has ended.
@@ -333,7 +334,6 @@ public static class MasterLevelScene
         GameObject s = summary.gameObject;
         // The panel covers the level in front of it; a tap anywhere on it hurries the summary.
         GameObject panel = summary.model = SceneKit.Obj("SummaryPanel", s);
-        panel.AddComponent<FullScreenCollider>();
         panel.AddComponent<UIButton>();
         UIButtonMessage hurry = panel.AddComponent<UIButtonMessage>();
         hurry.target = s;
@@ -384,8 +384,7 @@ public static class MasterLevelScene
             hand.handResultPrefabs = results;
             hand.resultSpot = hand.transform;
         }
-        // Moved once its lines and buttons are under it, so they come to the front with it.
-        panel.transform.localPosition = new Vector3(0f, 0f, -0.1f);
+        SceneKit.Modal(panel, -0.1f);
         panel.SetActive(false);
     }
 

@@ -147,12 +147,15 @@ public static class ShopScene
         choose.descriptionSkill_B = SceneKit.Label("DescriptionB", p, string.Empty);
         choose.spriteSkill_B = SceneKit.Button("SkillB", p, choose.gameObject, "Skill_B_Tapped").AddComponent<UISprite>();
         SceneKit.Button("SkillCancel", p, choose.gameObject, "CancelTapped");
+        SceneKit.Modal(p, -0.1f);
         p.SetActive(false);
 
         ConfirmSkillChoicePanel confirm = SceneKit.Add<ConfirmSkillChoicePanel>("ConfirmSkillChoicePanel");
         confirm.panel = SceneKit.Add<UIPanel>("ConfirmPanel", confirm.gameObject);
         SceneKit.Button("Confirm", confirm.panel.gameObject, confirm.gameObject, "ConfirmTapped");
         SceneKit.Button("Reconsider", confirm.panel.gameObject, confirm.gameObject, "ReconsiderTapped");
+        // In front of the choice window it asks about.
+        SceneKit.Modal(confirm.panel.gameObject, -0.2f);
         confirm.panel.gameObject.SetActive(false);
 
         SpellInfoPanel info = SceneKit.Add<SpellInfoPanel>("SpellInfoPanel");
