@@ -31,11 +31,12 @@ public class BottomPanelDirector : MonoBehaviour {
     }
 
     /// <summary>
-    /// Setting false blocks actions for actionDelay seconds; a card being taken blocks them too.
+    /// Setting false blocks actions for actionDelay seconds; a card being taken or a spell being cast
+    /// blocks them too.
     /// </summary>
     public bool ActionAllowed {
         get {
-            return Time.time >= blockedUntil && !CardManager.Instance.CardExecutedLately;
+            return Time.time >= blockedUntil && !CardManager.Instance.CardExecutedLately && !Wizard.Instance.IsCasting;
         }
         set {
             blockedUntil = value ? 0f : Time.time + actionDelay;

@@ -95,13 +95,14 @@ public class Card : MonoBehaviour {
     }
 
     /// <summary>
-    /// While a spell is being cast the tap selects its target instead of taking the card.
+    /// While a spell is being cast the tap selects its target instead of taking the card; otherwise
+    /// a tap is ignored, as the deck's is, until the last action has landed.
     /// </summary>
     private void OnTap() {
         if(Wizard.Instance.IsCasting) {
             NotificationCenter.DefaultCenter.PostNotification(gameObject, "CardTapped", this);
         }
-        else {
+        else if(BottomPanelDirector.Instance.ActionAllowed) {
             CardPosition.CardTapped();
         }
     }

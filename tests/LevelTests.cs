@@ -164,10 +164,12 @@ public class LevelTests : HostDriver
         Assert.Contains("Foundation(Clone): sprite \"6H\"", taken);
         Assert.Contains("WildCard4: sprite \"W4\"", taken);
 
-        Taps("WildCard4");
+        // 7H, next to the old foundation, tapped while the wild card flies is not taken onto it.
+        Run("tap WildCard4", "tap 7H", "wait 0.5");
         string played = Shown();
         Assert.Contains("Foundation(Clone): sprite \"W4\"", played);
         Assert.DoesNotContain("WildCard4", played);
+        Assert.Contains("CardFace#2: sprite \"7H\"", played);
         Taps("Undo");
         string undone = Shown();
         Assert.Contains("Foundation(Clone): sprite \"6H\"", undone);

@@ -81,6 +81,7 @@ public class RulesTests
             SceneKit.Add<UndoManager>("UndoManager");
             SceneKit.Add<BottomPanelDirector>("BottomPanelDirector");
             SceneKit.Add<CardManager>("CardManager");
+            SceneKit.Add<Wizard>("Wizard");
         });
         UndoManager undo = UndoManager.Instance;
         float delay = BottomPanelDirector.Instance.actionDelay;

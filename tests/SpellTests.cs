@@ -124,17 +124,20 @@ public class SpellTests : HostDriver
         Assert.NotEqual(0, revealed);
     }
 
+    // Undo is refused while the fireball flies, so the card taken before the cast stays taken.
     [Fact]
     public void FireBreathBurnsTheAimedCardAndTheChainBelowIt()
     {
         Learned(false);
         Fill(15);
-        CardPosition head = Heads()[0];
+        Taps("4C");
+        CardPosition head = Heads().Single(p => p.Card.name == "JD");
         CardPosition[] chain = { head, head.successors[0] };
         int from = World.Log.Count;
         Run("tap Spell4", "wait 0.2");
         Assert.Contains("FireBreathAim: sprite", Shown());
-        Run("tap " + head.Card.name, "wait 3");
+        Run("tap JD", "wait 0.5", "tap Undo", "wait 3");
+        Assert.DoesNotContain("4C", OnTable());
         Assert.All(chain, position => Assert.False(position.Valid));
         Assert.Equal(2, Sounds(LogFrom(from), "CardExploded"));
         Assert.Contains("SpellProgress4: slider 0.00", Shown());
