@@ -89,24 +89,35 @@ public class CardTable : MonoBehaviour {
     }
 
     public bool IsWildCardOnTable() {
-        return IsValidPositionOnTable(cardPosition => cardPosition.isWild);
+        foreach(CardPosition cardPosition in cardPositions) {
+            if(cardPosition.Valid && cardPosition.isWild) {
+                return true;
+            }
+        }
+        return false;
     }
 
     public bool IsStonedCardOnTable() {
-        return IsValidPositionOnTable(cardPosition => cardPosition.isStoned);
+        foreach(CardPosition cardPosition in cardPositions) {
+            if(cardPosition.Valid && cardPosition.isStoned) {
+                return true;
+            }
+        }
+        return false;
     }
 
     public bool IsBushedCardOnTable() {
-        return IsValidPositionOnTable(cardPosition => cardPosition.isBushed);
+        foreach(CardPosition cardPosition in cardPositions) {
+            if(cardPosition.Valid && cardPosition.isBushed) {
+                return true;
+            }
+        }
+        return false;
     }
 
     public bool IsThornedCardOnTable() {
-        return IsValidPositionOnTable(cardPosition => cardPosition.isThorned);
-    }
-
-    private bool IsValidPositionOnTable(System.Predicate<CardPosition> match) {
         foreach(CardPosition cardPosition in cardPositions) {
-            if(cardPosition.Valid && match(cardPosition)) {
+            if(cardPosition.Valid && cardPosition.isThorned) {
                 return true;
             }
         }

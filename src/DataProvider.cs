@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Collections.Generic;
 using System.Xml.Linq;
 using UnityEngine;
 
@@ -14,8 +14,12 @@ public static class DataProvider {
     public static class Misc {
 
         public static string GetValue (string key) {
-            return XDocument.Load(Application.dataPath + "/Misc.xml").Root.Elements("entry")
-                .ToDictionary(e => (string)e.Attribute("key"), e => e.Value)[key];
+            foreach (XElement entry in XDocument.Load(Application.dataPath + "/Misc.xml").Root.Elements("entry")) {
+                if ((string)entry.Attribute("key") == key) {
+                    return entry.Value;
+                }
+            }
+            throw new KeyNotFoundException(key);
         }
     }
 }

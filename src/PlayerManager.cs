@@ -8,9 +8,9 @@ using System.Collections.Generic;
 /// </summary>
 public class PlayerManager : MonoBehaviour {
 
-    private const string PreviewsKey = "PlayerPreviews";
-    private const string LastPlayerKey = "LastPlayer";
-    private const string PlayerKeyPrefix = "Player_";
+    private const string PREVIEWS_KEY = "PlayerPreviews";
+    private const string LAST_PLAYER_KEY = "LastPlayer";
+    private const string PLAYER_KEY_PREFIX = "Player_";
 
     private static PlayerManager instance;
 
@@ -33,10 +33,10 @@ public class PlayerManager : MonoBehaviour {
             Debug.LogWarning("Only one instance of PlayerManager is acceptable!");
         }
 
-        if (PlayerPrefs.HasKey(PreviewsKey)) {
-            UnitySerializer.DeserializeInto(Convert.FromBase64String(PlayerPrefs.GetString(PreviewsKey)), this);
+        if (PlayerPrefs.HasKey(PREVIEWS_KEY)) {
+            UnitySerializer.DeserializeInto(Convert.FromBase64String(PlayerPrefs.GetString(PREVIEWS_KEY)), this);
         }
-        lastPlayer = PlayerPrefs.GetString(LastPlayerKey, string.Empty);
+        lastPlayer = PlayerPrefs.GetString(LAST_PLAYER_KEY, string.Empty);
     }
 
     private void OnDestroy () {
@@ -108,34 +108,39 @@ public class PlayerManager : MonoBehaviour {
 
         playerPreviews.Remove(preview);
         SavePreviews();
-        PlayerPrefs.DeleteKey(PlayerKeyPrefix + name);
+        PlayerPrefs.DeleteKey(PLAYER_KEY_PREFIX + name);
         PlayerPrefs.Save();
         return true;
     }
 
     public void SaveCurrentPlayer () {
-        PlayerPrefs.SetString(PlayerKeyPrefix + Player.Name, Convert.ToBase64String(UnitySerializer.Serialize(Player)));
+        PlayerPrefs.SetString(PLAYER_KEY_PREFIX + Player.Name, Convert.ToBase64String(UnitySerializer.Serialize(Player)));
         PlayerPrefs.Save();
     }
 
     private void LoadPlayer (string name) {
-        UnitySerializer.DeserializeInto(Convert.FromBase64String(PlayerPrefs.GetString(PlayerKeyPrefix + name)), Player);
+        UnitySerializer.DeserializeInto(Convert.FromBase64String(PlayerPrefs.GetString(PLAYER_KEY_PREFIX + name)), Player);
     }
 
     private void SetLastPlayer (string name) {
         lastPlayer = name;
-        PlayerPrefs.SetString(LastPlayerKey, lastPlayer);
+        PlayerPrefs.SetString(LAST_PLAYER_KEY, lastPlayer);
         PlayerPrefs.Save();
     }
 
     private void SavePreviews () {
-        PlayerPrefs.SetString(PreviewsKey, Convert.ToBase64String(UnitySerializer.Serialize(this)));
+        PlayerPrefs.SetString(PREVIEWS_KEY, Convert.ToBase64String(UnitySerializer.Serialize(this)));
     }
 
     private PlayerPreview FindPreview (string name) {
         if (string.IsNullOrEmpty(name)) {
             return null;
         }
-        return playerPreviews.Find(p => p.Name.Equals(name));
+        foreach (PlayerPreview preview in playerPreviews) {
+            if (preview.Name.Equals(name)) {
+                return preview;
+            }
+        }
+        return null;
     }
 }

@@ -10,9 +10,6 @@ public class WildCardInventory : MonoBehaviour {
     private static WildCardInventory instance;
 
     public GameObject wildCardPrefab;
-    /// <summary>
-    /// The definitions of ranks 1 to 13 that collected ranks are shown with.
-    /// </summary>
     public Vector3 cardOffset = new Vector3(0.22f, 0f, 0f);
 
     private List<WildCard> wildCards = new List<WildCard>();
@@ -65,7 +62,12 @@ public class WildCardInventory : MonoBehaviour {
     private void UndoCardTaken (NotificationCenter.Notification n) {
         if (n.Sender.GetComponent<CardPosition>().isWild) {
             int rank = ((CardDefinition)n.Data).Rank;
-            WildCard wCard = wildCards.FindLast(w => w.Definition.Rank == rank);
+            WildCard wCard = null;
+            foreach (WildCard collected in wildCards) {
+                if (collected.Definition.Rank == rank) {
+                    wCard = collected;
+                }
+            }
             RemoveWildCard(wCard);
             Destroy(wCard.gameObject);
         }

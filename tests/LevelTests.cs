@@ -22,11 +22,11 @@ public class LevelTests : HostDriver
         Run("tap Next", "wait 1");
     }
 
-    // The obstructed card (face up, or face down and so nameless) takes no tap until the tool is
-    // taken, which clears it with its sound.
+    // The obstructed card, a head facing the player, takes no tap until the tool is taken, which
+    // clears it with its sound.
     void AssertToolOpens(string card, string tool, string sound)
     {
-        Assert.DoesNotContain("sound: CardTaken", Logged("tap " + card));
+        Assert.Contains(card + " does not take taps now (disabled)", Logged("tap " + card));
         List<string> log = Logged("tap " + tool, "wait 0.5", "tap " + card);
         Assert.Contains("sound: " + sound, log);
         Assert.Equal("sound: CardRejected", log.Last());
@@ -142,9 +142,9 @@ public class LevelTests : HostDriver
         AssertToolOpens("3H", "Hammer", "Card_RemoveStone");
         Assert.Contains(Engine.ActiveObjects(), g => g.name == "StoneDestroyEffect(Clone)");
 
-        // 4-2: bushes need all three swords.
+        // 4-2: bushes need all three swords; W9 and the sword over the bushed 10S uncover it.
         EndLevelAndDealNext(7);
-        Taps("Sword", "Sword", "W9");
+        Taps("W9", "Sword#3", "Sword");
         AssertToolOpens("10S", "Sword", "Card_RemoveBush");
 
         // 4-3: thorns need the shield.
@@ -182,7 +182,7 @@ public class LevelTests : HostDriver
     }
 
     [Fact]
-    public void FiveCardsWithoutADrawTurnTheComboOnForMoreGoldUntilTheNextDraw()
+    public void FiveCardsWithoutADrawTurnTheComboOnForMoreGoldUntilUndoOrTheNextDraw()
     {
         NewPlayer();
         UnityEngine.Random.seed = 2;
@@ -194,6 +194,12 @@ public class LevelTests : HostDriver
         Taps("2D");
         Assert.True(CardManager.Instance.ComboActive);
         Assert.Equal(60, CardManager.Instance.Gold);
+        // Undo takes the combo card's points back.
+        Taps("Undo");
+        Assert.False(CardManager.Instance.ComboActive);
+        Assert.Equal(40, CardManager.Instance.Gold);
+        Taps("2D");
+        Assert.True(CardManager.Instance.ComboActive);
         // The ace tutorial came first; the combo's follows it.
         Run("tap CloseTutorial", "wait 1");
         Assert.Contains("Combo! Every card taken until the next deck card earns more gold.", Shown());

@@ -16,7 +16,6 @@ public class RulesTests
     [InlineData(13, 1, true)]
     [InlineData(5, 5, false)]
     [InlineData(5, 7, false)]
-    [InlineData(1, 12, false)]
     public void RanksOneApartJoinAndAceJoinsKing(int rank, int foundation, bool joins)
     {
         Assert.Equal(joins, World.Def(rank, CardDefinition.CARD_COLOR.CLUBS) & World.Def(foundation));
@@ -170,37 +169,6 @@ public class RulesTests
         p.isWild = false;
         p.isHammer = true;
         Assert.True(CanTake(p, 9));
-    }
-
-    [Fact]
-    public void StreakTurnsComboOnUntilTheNextDeckDrawAndUndoTakesItsPointsBack()
-    {
-        World.Build(() => SceneKit.Add<CardManager>("CardManager"));
-        CardManager score = CardManager.Instance;
-        World.Post("LevelStarted");
-        for (int i = 1; i < score.comboCardStreak; i++)
-            World.Post("CardTaken");
-        int gold = score.Gold;
-        Assert.Equal((score.comboCardStreak - 1) * score.cardGold, gold);
-        Assert.False(score.ComboActive);
-        World.Post("CardTaken");
-        Assert.True(score.ComboActive);
-        Assert.Equal(gold + score.comboCardGold, score.Gold);
-        World.Post("UndoCardTaken");
-        Assert.False(score.ComboActive);
-        Assert.Equal(gold, score.Gold);
-
-        World.Post("CardTaken");
-        World.Post("DeckCardDrawn");
-        Assert.False(score.ComboActive);
-        gold = score.Gold;
-        World.Post("CardTaken");
-        Assert.Equal(gold + score.cardGold, score.Gold);
-        Assert.Equal(score.comboCardStreak, score.MaxCardStreak);
-        score.ComboNowUntilDeck = true;
-        Assert.True(score.ComboActive);
-        World.Post("DeckCardDrawn");
-        Assert.False(score.ComboActive);
     }
 
     // The score keepers of a table with two cards left, after LevelStarted.

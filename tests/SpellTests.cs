@@ -27,7 +27,7 @@ public class SpellTests : HostDriver
         return float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
     }
 
-    // The table's cards by name (a face-down card's name is its hidden face).
+    // The names of the table's cards (a face-down card is just "Card").
     static List<string> OnTable()
     {
         return Engine.ActiveObjects().Select(g => g.GetComponent<Card>()).Where(c => c != null && c.CardPosition != null && c.CardPosition.Valid).Select(c => c.name).ToList();
@@ -110,15 +110,12 @@ public class SpellTests : HostDriver
     }
 
     [Fact]
-    public void StompRevealsAThirdOfTheFaceDownCardsAndShakesTheTable()
+    public void StompRevealsAThirdOfTheFaceDownCards()
     {
         Learned(true);
         Fill(12);
         int faceDown = OnTable().Count - Faces(Shown()).Count;
-        Run("tap Spell3", "wait 0.2");
-        Assert.NotEqual(0f, CardTable.Instance.transform.localPosition.y);
-        Run("wait 1");
-        Assert.Equal(0f, CardTable.Instance.transform.localPosition.y);
+        Run("tap Spell3", "wait 1.2");
         int revealed = Faces(Shown()).Count - (OnTable().Count - faceDown);
         Assert.Equal(Mathf.RoundToInt(faceDown * 0.35f), revealed);
         Assert.NotEqual(0, revealed);

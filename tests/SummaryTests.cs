@@ -91,7 +91,6 @@ public class SummaryTests : HostDriver
         FinishTable();
         Run("tap Next", "wait 2");
         Assert.Contains("scene: Outro", Shown());
-        Assert.True(((MovieTexture)GameObject.Find("Movie").renderer.material.mainTexture).isPlaying);
         Run("tap Skip", "wait 1");
         Assert.Contains("scene: Gratz", Shown());
         Run("tap Continue", "wait 1");

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        public bool playOnAwake = true;
         public bool loop = true;
         public float duration = 5f;
         public float startLifetime = 5f;
@@ -84,7 +83,7 @@ namespace UnityEngine
             {
                 return;
             }
-            if (seenFrame < Engine.frame - 1 && playOnAwake)
+            if (seenFrame < Engine.frame - 1)
             {
                 emitting = true;
                 elapsed = 0f;

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform (Unity 4 engine): position, rotation (Euler angles, applied z, x, then y) and scale, local to the parent; world values follow the parent chain.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -34,11 +33,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         // Setting it keeps the world position, rotation and scale, as the engine does.
