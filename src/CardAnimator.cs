@@ -79,9 +79,9 @@ public class CardAnimator : MonoBehaviour {
     /// </summary>
     private void Anim(AnimationClip clip, float speed, float delay) {
         Animating = true;
-        // Example: clip 1s at speed 2 with 0.3s delay gives 0.5 + 0.3 - 0.25 = 0.55s. A negative
-        // speed (see TakenRotation) makes this negative, so Animating clears on the next frame.
-        StartCoroutine(AnimatingCoroutine(clip.length / speed + delay - 0.25f));
+        // Example: clip 1s at speed 2 with 0.3s delay gives 0.5 + 0.3 - 0.25 = 0.55s; a negative
+        // speed (see TakenRotation) lasts as long as the positive one.
+        StartCoroutine(AnimatingCoroutine(clip.length / Mathf.Abs(speed) + delay - 0.25f));
         StartCoroutine(AnimCoroutine(clip, speed, delay));
     }
 
@@ -91,6 +91,10 @@ public class CardAnimator : MonoBehaviour {
         anim.clip = clip;
         anim[clip.name].speed = speed;
         anim.Play();
+        // Played backward, the clip starts from its end.
+        if(speed < 0f) {
+            anim[clip.name].time = clip.length;
+        }
     }
 
     private IEnumerator AnimatingCoroutine(float waitTime) {

@@ -67,8 +67,8 @@ public class ExpLabel : MonoBehaviour
 		valueChanger.startValue = oldLabelValue;
 		valueChanger.endValue = PlayerManager.Instance.Player.Exp;
 		// The label animation lasts 4 seconds per full bar, so a 0.25 gain takes 1 second; a drop
-		// gives a negative duration.
-		valueChanger.duration = (newProgressValue - oldProgressValue) * 4f;
+		// (a level up) takes as long as the same rise.
+		valueChanger.duration = Mathf.Abs(newProgressValue - oldProgressValue) * 4f;
 		
 		valueDisplayer.postfix = "/" + PlayerManager.Instance.Player.CurrentExpCap;
 		

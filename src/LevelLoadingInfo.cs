@@ -32,7 +32,9 @@ public class LevelLoadingInfo : MonoBehaviour {
     }
 
     private void OnDestroy () {
-        instance = null;
+        if (instance == this) {
+            instance = null;
+        }
     }
 
     public LevelLoadingConfig GetActualLevelLoadingConfig () {

@@ -166,6 +166,8 @@ public class MasterLevelManager : MonoBehaviour
 				{
 					PlayerManager.Instance.Player.GetCurrentStageResult().Replay();
 				}
+				// Saved before the scene load, as the map and replay do.
+				PlayerManager.Instance.SaveCurrentPlayer();
 				
 				SceneService.Instance.LoadSceneWithFadeStandard(loadingLevelName);
 			}

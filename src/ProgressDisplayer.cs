@@ -12,9 +12,9 @@ public class ProgressDisplayer : MonoBehaviour
 	
 	public void StartProgress()
 	{
-		// A new call starts another coroutine without stopping the last, and both write the
-		// slider.
-		StartCoroutine(UpdateProgressCoroutine());
+		// Started by name so a new call can stop the last run before it starts from startValue.
+		StopCoroutine("UpdateProgressCoroutine");
+		StartCoroutine("UpdateProgressCoroutine");
 	}
 	
 	private IEnumerator UpdateProgressCoroutine()

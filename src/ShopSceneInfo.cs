@@ -21,7 +21,9 @@ public class ShopSceneInfo : MonoBehaviour
 	
 	void OnDestroy ()
 	{
-		instance = null;
+		if (instance == this) {
+			instance = null;
+		}
 	}
 
 	/// <summary>

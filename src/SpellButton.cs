@@ -58,13 +58,20 @@ public class SpellButton : MonoBehaviour {
 	
 	void OnEnable() {
 		NotificationCenter.DefaultCenter.AddObserver(gameObject, "LevelStarted");
+		
+		// A button enabled again hears its spell's mana again; the first time, the SDefinition
+		// setter adds these.
+		if(SDefinition != null) {
+			NotificationCenter.DefaultCenter.AddObserver(gameObject, "ManaIncreased");
+			NotificationCenter.DefaultCenter.AddObserver(gameObject, "ManaDecreased");
+		}
 	}
 	
 	void OnDisable() {
 		NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "LevelStarted");
 		
-		// Mana observers are added in the SDefinition setter, not in OnEnable, so they are removed
-		// here too so that a disabled button stops receiving them.
+		// Mana observers are added in the SDefinition setter and again in OnEnable, so they are
+		// removed here too so that a disabled button stops receiving them.
 		NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "ManaIncreased");
 		NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "ManaDecreased");
 	}

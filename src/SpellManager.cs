@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the mana count for each of the four colours and posts ManaIncreased or ManaDecreased with
@@ -16,6 +17,11 @@ public class SpellManager : MonoBehaviour {
 	/// Indexed through GetManaColorIndex: clubs 0, spades 1, diamonds 2, hearts 3.
 	/// </summary>
 	public int[] manaColors = new int[4];
+	
+	/// <summary>
+	/// The mana each take of this level added, the last on top, so an undo removes only that.
+	/// </summary>
+	private Stack<int> manaAddedByTakes = new Stack<int>();
 	
 	private void Awake() {
 		if(instance == null) {
@@ -71,14 +77,14 @@ public class SpellManager : MonoBehaviour {
 	private void CardTaken(NotificationCenter.Notification n) {
 		if (n != null && n.Data != null) {
 			CardDefinition cDef = (CardDefinition)n.Data;
-			AddMana(cDef.Color, 1);
+			manaAddedByTakes.Push(AddMana(cDef.Color, 1));
     	}
 	}
 	
 	private void UndoCardTaken(NotificationCenter.Notification n) {
 		if (n != null && n.Data != null) {
 			CardDefinition cDef = (CardDefinition)n.Data;
-			RemoveMana(cDef.Color, 1);
+			RemoveMana(cDef.Color, manaAddedByTakes.Pop());
     	}
 	}
 	
@@ -90,16 +96,20 @@ public class SpellManager : MonoBehaviour {
 	/// Each level starts from the mana the player carries over, not from zero.
 	/// </summary>
 	private void Reset() {
+		manaAddedByTakes.Clear();
 		SetManaByColor(CardDefinition.CARD_COLOR.CLUBS, PlayerManager.Instance.Player.ManaClubs);
 		SetManaByColor(CardDefinition.CARD_COLOR.DIAMONDS, PlayerManager.Instance.Player.ManaDiamonds);
 		SetManaByColor(CardDefinition.CARD_COLOR.SPADES, PlayerManager.Instance.Player.ManaSpades);
 		SetManaByColor(CardDefinition.CARD_COLOR.HEARTS, PlayerManager.Instance.Player.ManaHearts);
 	}
 	
-	private void AddMana(CardDefinition.CARD_COLOR color, int amount) {
+	/// <summary>
+	/// Returns the mana really added, which the cap may make less than amount.
+	/// </summary>
+	private int AddMana(CardDefinition.CARD_COLOR color, int amount) {
 		// NONE-coloured cards give no mana.
 		if(color == CardDefinition.CARD_COLOR.NONE) {
-			return;
+			return 0;
 		}
 		
 		// Mana is only gained for a colour that one of the player's unlocked spells uses,
@@ -110,11 +120,14 @@ public class SpellManager : MonoBehaviour {
 			
 			// Add but don't go pass the upper end
 			int newValue = Mathf.Min(upperEnd, GetManaByColor(color) + amount);
+			int added = newValue - GetManaByColor(color);
 			
 			SetManaByColor(color, newValue);
 			
 			NotificationCenter.DefaultCenter.PostNotification(gameObject, "ManaIncreased", color);
+			return added;
 		}
+		return 0;
 	}
 	
 	/// <summary>

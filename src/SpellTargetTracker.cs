@@ -68,7 +68,7 @@ public class SpellTargetTracker : MonoBehaviour {
 	}
 	
 	private void Update() {
-		if(Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1) || Input.GetMouseButtonUp(3)) {
+		if(Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1) || Input.GetMouseButtonUp(2)) {
 			StartCoroutine(TriggerCancelCoroutine());			
 		}
 	}

@@ -34,7 +34,7 @@ public class ValueDisplayer : MonoBehaviour
 	
 	private void Start()
 	{
-		SetValue(0f);
+		UpdateTime();
 	}
 	
 	private void StartUpdating()

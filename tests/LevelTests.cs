@@ -76,7 +76,14 @@ public class LevelTests : HostDriver
         Assert.Contains("sound: CardRejected", Logged("tap 10C"));
         Assert.Equal(table, Shown());
 
-        Taps("KD", "QS");
+        // Each taken card spins in flight, whichever way it turns (KD one way, QS the other).
+        foreach (string card in new[] { "KD", "QS" })
+        {
+            Transform face = GameObject.Find(card).GetComponent<CardAnimator>().anim.transform;
+            Run("tap " + card, "wait 0.15");
+            Assert.InRange(face.localEulerAngles.z, 90f, 270f);
+            Run("wait 0.35");
+        }
         string after = Shown();
         Assert.Contains("Foundation(Clone): sprite \"QS\"", after);
         Assert.Equal(new[] { "10C", "7D", "4H", "8H" }, Faces(after));

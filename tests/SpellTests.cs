@@ -170,11 +170,16 @@ public class SpellTests : HostDriver
         Assert.True(Bar(Shown(), level) > before);
         Run("tap Undo", "wait 1");
         Assert.Equal(before, Bar(Shown(), level));
+        // On a full bar the take adds nothing, so its undo takes nothing away.
+        Fill(15);
+        Run("tap " + taken.Card.name, "wait 1", "key f8", "tap Undo", "wait 1");
+        Assert.Equal(1f, Bar(Shown(), level));
 
         PlayerManager.Instance.Player.SetArtifact(Player.ARTIFACT_TYPE.RING);
         Assert.Equal(1, Sounds(Logged("tap Spell1", "tap " + Heads()[0].Card.name, "wait 1"), "SpellButtonClick"));
         Run("key f9", "wait 10");
         Assert.Contains("SpellsNote: text \"(spells used: 1)\"", Shown());
-        Assert.Equal(0, PlayerManager.Instance.Player.ManaClubs);
+        // The ring's cast costs 6 of the full 8.
+        Assert.Equal(2, PlayerManager.Instance.Player.ManaClubs);
     }
 }

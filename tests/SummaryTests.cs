@@ -81,6 +81,8 @@ public class SummaryTests : HostDriver
         Run("tap Next", "wait 3");
         Assert.Contains("LoadingBackground: texture \"lvl2_background\"", Shown());
         Assert.Equal(2, player.LastStageIndex);
+        PlayerManager.Instance.SetCurrentPlayer("Ann");
+        Assert.Equal(2, player.CurrentStageIndex);
         Run("tap Play", "wait 2");
         Assert.Equal("2-1 Old Mill", Text(Shown(), "StageName"));
         Run("type letmecheat", "key f10");

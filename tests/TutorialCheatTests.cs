@@ -130,6 +130,8 @@ public class TutorialCheatTests : HostDriver
             destroy.inst = SceneKit.Obj("Doomed");
         });
         despawn.inst = PoolManager.Pools["Misc"].Spawn(prefab);
+        bool qualityDone = false;
+        quality.OnDone += action => qualityDone = true;
         warn.Launch();
         error.Launch();
         quality.Launch();
@@ -139,6 +141,7 @@ public class TutorialCheatTests : HostDriver
         Assert.Contains("Warning: debug message", World.Log);
         Assert.Contains("Error: debug message", World.Log);
         Assert.Contains(World.Log, l => l.StartsWith("quality: "));
+        Assert.True(qualityDone);
         Assert.False(despawn.inst.gameObject.activeSelf);
         Assert.False(PoolManager.Pools["Misc"].IsSpawned(despawn.inst));
         Assert.Null(GameObject.Find("Doomed"));

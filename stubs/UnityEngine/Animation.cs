@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         internal string name;
         internal AnimationClip clip;
-        internal float time;
+        public float time;
         public float speed = 1f;
     }
 
