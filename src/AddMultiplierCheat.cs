@@ -7,6 +7,6 @@ public class AddMultiplierCheat : AbstractCheat {
 	public float amount = 0.1f;
 	
 	protected override void ExecuteCheat() {
-		CardManager.Instance.CheadAddMultiplier(amount);
+		CardManager.Instance.CheatAddMultiplier(amount);
 	}
 }

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds amount points through CardManager's CheadAddGold on each key press.
+/// Adds amount points through CardManager's CheatAddGold on each key press.
 /// </summary>
 public class AddPointsCheat : AbstractCheat {
 	public int amount = 50;
 	
 	protected override void ExecuteCheat() {
-		CardManager.Instance.CheadAddGold(amount);
+		CardManager.Instance.CheatAddGold(amount);
 	}
 }

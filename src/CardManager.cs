@@ -261,11 +261,11 @@ public class CardManager : MonoBehaviour {
 
     #region CHEATS
 
-    public void CheadAddGold (int amount) {
+    public void CheatAddGold (int amount) {
         Gold += amount;
     }
 
-    public void CheadAddMultiplier (float amount) {
+    public void CheatAddMultiplier (float amount) {
         cheatMultiplier += amount;
     }
 

@@ -11,10 +11,10 @@ public class DestroyOnContentLoaded : MonoBehaviour {
     }
 
     private void ContentLoaded (NotificationCenter.Notification n) {
-        StartCoroutine(DetroySelfCoroutine());
+        StartCoroutine(DestroySelfCoroutine());
     }
 
-    private IEnumerator DetroySelfCoroutine () {
+    private IEnumerator DestroySelfCoroutine () {
         // Stops listening before the delay so a repeated notification cannot start a second
         // destroy.
         NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "ContentLoaded", true);

@@ -36,13 +36,13 @@ public class LvlLoader : MonoBehaviour {
         NotificationCenter.DefaultCenter.RemoveObserver(gameObject, "ContentLoaded");
     }
 
-    private void LoadingProgressChanged (NotificationCenter.Notification notificaion) {
-        LoadingProgressBean lpb = (LoadingProgressBean) notificaion.Data;
+    private void LoadingProgressChanged (NotificationCenter.Notification notification) {
+        LoadingProgressBean lpb = (LoadingProgressBean) notification.Data;
         // In-level progress of 0.5 gives 0.1 + 0.9 * 0.5 = 0.55.
         progress.sliderValue = thisLoadingPerc + inLevelLoadingPerc * lpb.Progress;
     }
 
-    private void ContentLoaded (NotificationCenter.Notification notificaion) {
+    private void ContentLoaded (NotificationCenter.Notification notification) {
         // Forces a full bar once content is ready.
         progress.sliderValue = 1.0f;
     }

@@ -196,8 +196,8 @@ public class RulesTests
             World.Post("CardTaken");
         World.Post("TailCardTaken");
         World.Post("SpellCast");
-        score.CheadAddGold(7);
-        score.CheadAddMultiplier(0.5f);
+        score.CheatAddGold(7);
+        score.CheatAddMultiplier(0.5f);
 
         Assert.Equal(3 * score.cardGold + 7, score.Gold);
         Assert.Equal(1.5f + 3 * score.multiplierPerStreakCard, score.Multiplier, 4);
