@@ -65,8 +65,8 @@ public class CardAnimator : MonoBehaviour {
 
     public void TakenRotation() {
         // Random sign plays the spin clockwise or counter-clockwise.
-        float rotationSpeed = Random.value < 0.5f ? 1f : -1f;
-        Anim(takenRotation, rotationSpeed * takenRotationSpeed, 0f);
+        float direction = Random.value < 0.5f ? 1f : -1f;
+        Anim(takenRotation, direction * takenRotationSpeed, 0f);
     }
 
     public void Mark() {

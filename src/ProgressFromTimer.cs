@@ -9,7 +9,7 @@ public class ProgressFromTimer : MonoBehaviour {
 	private bool initialized = false;
 	
 	public int updateEachFrame = 15;
-	private int i = 0;
+	private int framesSinceUpdate = 0;
 	
 	public event System.Action OnFinished;
 	
@@ -35,12 +35,12 @@ public class ProgressFromTimer : MonoBehaviour {
 	
 	private void Update() {
 		timer.Update(Time.deltaTime);
-		i++;
+		framesSinceUpdate++;
 		
 		// The slider is redrawn only every updateEachFrame frames, 15 by default, to cut label
 		// updates.
-		if (i >= updateEachFrame) {
-			i = 0;
+		if (framesSinceUpdate >= updateEachFrame) {
+			framesSinceUpdate = 0;
 			if (timer.Active) {
 				UpdateSlider();
 			}

@@ -40,7 +40,7 @@ public class RobotEye : MonoBehaviour {
     public Card GetNextPlayableCard()
     {
         int priority = -1;
-        Card back = null;
+        Card bestCard = null;
 
         foreach(CardPosition cardPosition in MasterLevelManager.Instance.CardPositions)
         {
@@ -49,26 +49,26 @@ public class RobotEye : MonoBehaviour {
             if(cardPosition.Valid && cardPosition.Card.Clickable && CardManager.Instance.CanCardBeTaken(cardPosition.Card) && cardPosition.Priority > priority)
             {
                 priority = cardPosition.Priority;
-                back = cardPosition.Card;
+                bestCard = cardPosition.Card;
             }
         }
 
-        return back;
+        return bestCard;
     }
 
     public int GetNumberOfCardsOnTable()
     {
-        int c = 0;
+        int count = 0;
 
         foreach (CardPosition cardPosition in MasterLevelManager.Instance.CardPositions)
         {
             if (cardPosition.Valid)
             {
-                c++;
+                count++;
             }
         }
 
-        return c;
+        return count;
     }
 
     public int GetDeckSize()

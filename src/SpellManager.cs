@@ -16,7 +16,7 @@ public class SpellManager : MonoBehaviour {
 	/// <summary>
 	/// Indexed through GetManaColorIndex: clubs 0, spades 1, diamonds 2, hearts 3.
 	/// </summary>
-	public int[] manaColors = new int[4];
+	public int[] manaByColor = new int[4];
 	
 	/// <summary>
 	/// The mana each take of this level added, the last on top, so an undo removes only that.
@@ -55,11 +55,11 @@ public class SpellManager : MonoBehaviour {
 	}
 	
 	public int GetManaByColor(CardDefinition.CARD_COLOR color) {
-		return manaColors[GetManaColorIndex(color)];
+		return manaByColor[GetManaColorIndex(color)];
 	}
 	
 	private void SetManaByColor(CardDefinition.CARD_COLOR color, int value) {
-		manaColors[GetManaColorIndex(color)] = value;
+		manaByColor[GetManaColorIndex(color)] = value;
 	}
 	
 	private void OnEnable() {

@@ -34,7 +34,7 @@ public class ValueDisplayer : MonoBehaviour
 	
 	private void Start()
 	{
-		UpdateTime();
+		UpdateLabel();
 	}
 	
 	private void StartUpdating()
@@ -48,12 +48,12 @@ public class ValueDisplayer : MonoBehaviour
 		// frame.
 		while(!done)
 		{
-			UpdateTime();
+			UpdateLabel();
 			yield return new WaitForSeconds(updateFrequency);
 		}
 	}
 	
-	private void UpdateTime()
+	private void UpdateLabel()
 	{
 		SetValue(ValueChanger.ActualValue);
 	}
@@ -73,11 +73,11 @@ public class ValueDisplayer : MonoBehaviour
 	{
 		done = true;
 		// Shows the exact end value, which may land between polls.
-		UpdateTime();
+		UpdateLabel();
 	}
 	
 	private void ValueChangerReset()
 	{
-		UpdateTime();
+		UpdateLabel();
 	}
 }
