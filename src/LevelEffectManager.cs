@@ -442,8 +442,7 @@ public class LevelEffectManager : MonoBehaviour
 	private Vector3 GetEffectCameraPosition(Vector3 pos)
 	{
 		Vector3 screenPos = mainCamera.WorldToScreenPoint(pos);
-		Vector3 result = effectCamera.ScreenToWorldPoint(screenPos);
-		return result;
+		return effectCamera.ScreenToWorldPoint(screenPos);
 	}
 	
 	private void StopAllParticleSystemInChildren(Transform target)

@@ -33,8 +33,7 @@ public class NotificationCenter : MonoBehaviour {
 
         public static Notification Create(GameObject aSender, string aName, object aData)
         {
-            Notification notification = new Notification(aSender, aName, aData);
-            return notification;
+            return new Notification(aSender, aName, aData);
         }
     }
 

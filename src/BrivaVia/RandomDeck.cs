@@ -38,9 +38,7 @@ namespace BrivaVia
                 Debug.LogError("Deck size must be at least 1");
                 return null;
             }
-            RandomDeck deck = new RandomDeck(size, autoReshuffle);
-
-            return deck;
+            return new RandomDeck(size, autoReshuffle);
         }
         /** reshuffle entire 'deck' */
 
